@@ -1,0 +1,7 @@
+namespace XPool.Formatters
+{
+    public interface IMoneyFormatter
+    {
+        string From(uint value);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameCode.Notification.Settings
+{
+    public enum LocalNotificationType
+    {
+        ZeroLives, Retention
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameCode.Table
+{
+    public enum GameResult
+    {
+        Win,
+        Lose,
+        Quit
+    }
+}

@@ -1,0 +1,7 @@
+namespace XPool
+{
+    public interface IHasBalance
+    {
+        IBalance Balance { get; }
+    }
+}

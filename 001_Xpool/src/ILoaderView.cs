@@ -1,0 +1,7 @@
+namespace XPool
+{
+    public interface ILoaderView
+    {
+        float Progress01 { get; set; }
+    }
+}

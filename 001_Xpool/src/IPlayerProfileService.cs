@@ -1,0 +1,10 @@
+using Infra.Core;
+using System;
+
+namespace XPool
+{
+    public interface IPlayerProfileService : IService, IDisposable
+    {
+        void SaveProfile();
+    }
+}

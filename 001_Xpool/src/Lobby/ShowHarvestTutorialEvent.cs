@@ -1,0 +1,6 @@
+namespace XPool.Lobby
+{
+    public class ShowHarvestTutorialEvent
+    {
+    }
+}

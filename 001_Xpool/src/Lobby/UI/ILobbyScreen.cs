@@ -1,0 +1,7 @@
+namespace XPool.Lobby.UI
+{
+    public interface ILobbyScreen
+    {
+        void SetActive(bool isActive);
+    }
+}

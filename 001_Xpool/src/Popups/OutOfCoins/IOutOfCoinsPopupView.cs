@@ -1,0 +1,10 @@
+using System;
+
+namespace XPool.Popups.OutOfCoins
+{
+    public interface IOutOfCoinsPopupView
+    {
+        event Action CloseButtonClicked;
+        void SetActive(bool isActive);
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace XPool.Services
+{
+    public interface IAtlasManager
+    {
+        Sprite GetSprite(string spriteName);
+        void Unload();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace XPool.Services
+{
+
+    public interface ILaunchDateService
+    {
+        DateTime FirstLaunchDate { get; }
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace XPool.Services
+{
+    public interface IPlayerIngamePosition
+    {
+        bool Ingame { get; set; }
+        bool LevelFinished { get; set; }
+    }
+}

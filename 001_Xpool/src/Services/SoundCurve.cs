@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace XPool.Services
+{
+    public class SoundCurve
+    {
+        public string CurveId;
+        public AnimationCurve Curve;
+    }
+}

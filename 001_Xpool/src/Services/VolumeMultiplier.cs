@@ -1,0 +1,7 @@
+namespace XPool.Services
+{
+    public class VolumeMultiplier
+    {
+        public float Value { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace XPool.Table.Controller
+{
+    public class BossDialogPopupData
+    {
+        public TableResultEnum TableResult { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using Unity.Entities;
+
+namespace XPool.Table.ECS.Components
+{
+    public struct HitBallWitBallEvent : IComponentData
+    {
+        public Entity First;
+        public Entity Second;
+    }
+}

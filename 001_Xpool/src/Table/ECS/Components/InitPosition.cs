@@ -1,0 +1,10 @@
+using Unity.Entities;
+
+namespace XPool.Table.ECS.Components
+{
+    [System.Serializable]
+    public struct InitPosition : IComponentData
+    {
+        public float Value;
+    }
+}

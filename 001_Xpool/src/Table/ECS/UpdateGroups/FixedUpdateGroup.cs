@@ -1,0 +1,10 @@
+using UnityEngine.Experimental.PlayerLoop;
+using Unity.Entities;
+
+namespace XPool.Table.ECS.UpdateGroups
+{
+    [UpdateBefore(typeof(FixedUpdate))]
+    public class FixedUpdateGroup
+    {
+    }
+}

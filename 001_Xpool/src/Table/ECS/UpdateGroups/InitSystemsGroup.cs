@@ -1,0 +1,6 @@
+namespace XPool.Table.ECS.UpdateGroups
+{
+    public class InitSystemsGroup
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace XPool.Table.Handler
+{
+    public class NextBallByDefinedOrderPocketedHandler : NextBallPocketedHandler
+    {
+    }
+}

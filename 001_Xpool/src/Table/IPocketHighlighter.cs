@@ -1,0 +1,8 @@
+namespace XPool.Table
+{
+    public interface IPocketHighlighter
+    {
+        void Highlight(int[] pocketIds);
+        void Unhighlight();
+    }
+}

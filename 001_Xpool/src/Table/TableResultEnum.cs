@@ -1,0 +1,11 @@
+namespace XPool.Table
+{
+    public enum TableResultEnum
+    {
+        None,
+        Win,
+        Lose,
+        Retry,
+        Quit
+    }
+}

@@ -1,0 +1,7 @@
+namespace XPool.Table.UI
+{
+    public interface IAngleAdjuster
+    {
+        void SetXPosition(float x);
+    }
+}

@@ -1,0 +1,8 @@
+namespace XPool.Table.UI
+{
+    public interface IInputSwitch
+    {
+        void Enable();
+        void Disable();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace XPool.Table.UI
+{
+    public interface IInputSwitchObserver
+    {
+        event Action<bool> OnSwitched;
+    }
+}

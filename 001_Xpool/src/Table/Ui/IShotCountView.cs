@@ -1,0 +1,7 @@
+namespace XPool.Table.UI
+{
+    public interface IShotCountView
+    {
+        void SetCount(int count);
+    }
+}

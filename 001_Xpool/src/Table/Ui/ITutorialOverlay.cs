@@ -1,0 +1,7 @@
+namespace XPool.Table.UI
+{
+    public interface ITutorialOverlay
+    {
+        void SetXPositionLeftMask(float x);
+    }
+}

@@ -1,0 +1,7 @@
+namespace XPool.UI
+{
+    public interface IInteractive
+    {
+        void SetInteractive(bool isInteractive);
+    }
+}

@@ -1,0 +1,7 @@
+namespace XPool.UI.Popups
+{
+    public interface ILevelLosePopupView : ILevelCompleteBasePopupView
+    {
+        int Energy { set; }
+    }
+}

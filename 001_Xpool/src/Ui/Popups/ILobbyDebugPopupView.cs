@@ -1,0 +1,10 @@
+using System;
+
+namespace XPool.UI.Popups
+{
+    public interface ILobbyDebugPopupView
+    {
+        event Action CloseButtonClicked;
+        void SetActive(bool isActive);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+using XPool.Session;
+
+namespace XPool.UI.Popups
+{
+    public interface ISupportPopup
+    {
+        event Action SupportButtonClick;
+        event Action CloseButtonClicked;
+
+        void Open();
+        void Close();
+    }
+}

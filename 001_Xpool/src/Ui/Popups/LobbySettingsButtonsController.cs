@@ -1,0 +1,34 @@
+using Infra.Controllers.Core;
+using UnityEngine;
+using Xpool.Ui.Settings;
+using Zenject;
+
+namespace XPool.UI.Popups {
+    public class LobbySettingsButtonsController : AbstractSettingButtonController {
+        private readonly PlayerProfile _playerProfile;
+
+        public LobbySettingsButtonsController(ControllerFactory controllerFactory,
+            PlayerProfile playerProfile, [Inject(Id = "LobbyUrlsSetting")] SettingButtonView[] settingButtonViews) :
+            base(controllerFactory, settingButtonViews) {
+            _playerProfile = playerProfile;
+        }
+
+        protected override void SettingButtonViewOnClicked(string id) {
+            switch (id) {
+                case "Privacy":
+                    Application.OpenURL("https://www.studio.example/privacy-policy/");
+                    break;
+                case "Terms":
+                    Application.OpenURL("https://www.studio.example/terms-of-service/");
+                    break;
+                case "Support":
+                    string uri =
+                        string.Format(
+                            "https://support.example/support_main.do?user_id={0}&name={1}&email={2}",
+                            (object) _playerProfile.Id, (object) "Pool master", (object) string.Empty);
+                    Application.OpenURL(uri);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+/*
+ * Base class for settings rows backed by toggles. Every change on a SettingToggleView goes to
+ * SettingViewOnSettingChanged along with the view's Id, and SetSettingChecked pushes a value back
+ * onto the views.
+ */
+using System.Linq;
+using Infra.Controllers.Core;
+
+namespace Xpool.Ui.Settings
+{
+    public abstract class AbstractSettingToggleController : ControllerBase
+    {
+        private readonly SettingToggleView[] _settingViews;
+
+        protected abstract void SettingViewOnSettingChanged(bool isChecked, string id);
+
+        protected AbstractSettingToggleController(
+            ControllerFactory controllerFactory,
+            SettingToggleView[] settingViews
+        )
+            : base(controllerFactory)
+        {
+            _settingViews = settingViews;
+        }
+
+        protected override void OnStart()
+        {
+        }
+
+        protected override void AddEventHandlers()
+        {
+            base.AddEventHandlers();
+            foreach (var settingView in _settingViews)
+                settingView.SettingChanged += (val) => SettingViewOnSettingChanged(val, settingView.Id);
+        }
+
+        /// <summary>
+        /// An empty id updates every view. Otherwise only views with that exact Id change, so an
+        /// unknown id changes nothing and views that share an Id all update.
+        /// </summary>
+        protected void SetSettingChecked(bool isChecked, string id = "")
+        {
+            var selectedSettingViews = string.IsNullOrEmpty(id)
+                ? _settingViews
+                : _settingViews.Where(settingView => settingView.Id == id).ToArray();
+
+            foreach (var settingView in selectedSettingViews)
+                settingView.IsOn = isChecked;
+        }
+    }
+}

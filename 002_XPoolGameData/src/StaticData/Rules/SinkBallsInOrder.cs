@@ -1,0 +1,11 @@
+using System;
+
+namespace XPool.GameData.StaticData.Rules
+{
+    [Serializable]
+    public class SinkBallsInOrder : RuleBaseStaticData
+    {
+        public byte[] OrderBallIds;
+        public override RuleType Id => RuleType.SinkBallsInOrder;
+    }
+}
