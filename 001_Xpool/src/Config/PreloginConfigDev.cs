@@ -3,7 +3,6 @@
  * locally stored choice override the static-data path.
  */
 using System.Collections.Generic;
-using XPool.Configuration;
 
 namespace XPool.Config
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Infra.Controllers.Core;
-using XPool.Controllers;
 using XPool.Economy;
 using XPool.Energy;
 using XPool.Formatters;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Infra.Controllers.Core;
 using XPool.GameData.StaticData;
-using XPool.Controllers;
 using XPool.Services;
 using XPool.Table.Controller;
 using XPool.Table.UI;

@@ -77,7 +77,7 @@ namespace XPool.UI.Popups
         {
             _bossDialogPopup.SetActive(false);
             _bossDialogPopup.Close -= BossDialogPopupOnClose;
-            _atlasManager.Unload();
+            _atlasManager?.Unload();
         }
         
         private void BossDialogPopupOnClose()

@@ -66,7 +66,7 @@ public class GdprPopupController : ControllerWithResultBase<bool>
         // The flag is set before Complete, so the next start of this controller takes the early
         // exit in OnStart.
         _playerProfile.IsGdprAccepted = true;
-        const uint gdprSchemaVersion = 1;
+        const int gdprSchemaVersion = 1;
         _simplifiedAnalytic.GDPR("https://www.gamestudio.example/privacy-policy/",
                                  "https://www.gamestudio.example/terms-of-service/", gdprSchemaVersion);
         Complete(true);

@@ -1,0 +1,114 @@
+/*
+ * The game's composition root, installed by the project context: runs the settings installers
+ * (their assets are JSON in Resources, named after the installer), binds the services, the
+ * controller factory and the views, then starts the game through IGameInitializer. Views are made
+ * hidden under the context on first use, as they stood hidden in the scene; each area of the game
+ * binds its own parts in a partial of this class.
+ */
+using System;
+using Infra.Controllers.Core;
+using Infra.Core;
+using Infra.Logging;
+using UnityEngine;
+using XPool.Config;
+using XPool.Economy;
+using XPool.Energy;
+using XPool.Lobby.UI;
+using XPool.Services;
+using XPool.Tutorial;
+using XPool.UI.Popups;
+using XPool.UI.Popups.Settings;
+using Zenject;
+
+namespace XPool.Installers
+{
+    public partial class GameInstaller : MonoInstaller
+    {
+        private static readonly Type[] SettingsInstallers =
+        {
+            typeof(GameStaticDataInstaller), typeof(InitialDataSettingsInstaller), typeof(EconomySettingsInstaller),
+            typeof(BossDialogSettingsInstaller), typeof(Xpool.Installers.AtlasesMapInstaller),
+        };
+
+        public override void InstallBindings()
+        {
+            foreach (var installer in SettingsInstallers)
+            {
+                ScriptableObjectInstaller.InstallFromResource(installer.Name, installer, Container);
+            }
+
+            BindStartup();
+            BindLobby();
+            BindPopups();
+            BindTable();
+        }
+
+        partial void BindLobby();
+
+        partial void BindPopups();
+
+        partial void BindTable();
+
+        private void Start()
+        {
+            Container.Resolve<IGameInitializer>().Run();
+        }
+
+        private void BindStartup()
+        {
+            Container.Bind<LoggerConfiguration>().AsSingle();
+            Container.Bind<LogGroups>().AsSingle();
+            Container.Bind<ControllerFactory>().AsSingle();
+            Container.Bind<IGameInitializer>().To<GameInitializer>().AsSingle();
+            Container.Bind<ILocalStorage>().To<LocalStorage>().AsSingle();
+            Container.Bind<IRemoteDownloader>().To<RemoteDownloader>().AsSingle();
+            if (Environment.GetEnvironmentVariable("XPOOL_PRELOGIN_CONFIG") == "prod")
+            {
+                Container.BindInterfacesAndSelfTo<PreloginConfigProd>().AsSingle();
+            }
+            else
+            {
+                Container.BindInterfacesAndSelfTo<PreloginConfigDev>().AsSingle();
+            }
+
+            Container.Bind<IGameStaticDataProvider>().To<GameStaticDataProvider>().AsSingle();
+            Container.BindInterfacesAndSelfTo<PlayerProfile>().AsSingle();
+            Container.Bind<IBalance>().FromMethod(context => context.Container.Resolve<PlayerProfile>().Balance).AsSingle();
+            Container.BindInterfacesTo<EnergyService>().AsSingle();
+            Container.BindInterfacesTo<PlayerProfileService>().AsSingle();
+            Container.BindInterfacesTo<LaunchDateService>().AsSingle();
+            Container.BindInterfacesTo<PlayerIngamePositionService>().AsSingle();
+            Container.BindInterfacesTo<SimplifiedAnalyticsService>().AsSingle();
+            Container.BindInterfacesTo<FacebookService>().AsSingle();
+#if DEBUG
+            Container.BindInterfacesTo<DebugDisplayService>().AsSingle();
+#else
+            Container.BindInterfacesTo<DebugDisplayServiceStub>().AsSingle();
+#endif
+            Container.Bind<IAppsFlyerService>().To<AppsFlyerService>().AsSingle();
+            Container.Bind<IEconomyMath>().To<EconomyMath>().AsSingle();
+            Container.Bind<Formatters.IMoneyFormatter>().To<Formatters.PriceFormatter>().AsSingle();
+            Container.Bind<AtlasManagerFactory>().AsSingle();
+            Container.Bind<BossDialogParametersFactory>().AsSingle();
+
+            BindView<GdprPopupView>();
+            BindView<ChooseAvatarScreen>();
+            BindView<PointerView>();
+            BindView<BossDialogPopup>();
+        }
+
+        /// <summary>Binds the view and all its interfaces to one instance, made hidden on first use.</summary>
+        private void BindView<TView>() where TView : MonoBehaviour
+        {
+            Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ => NewView<TView>()).AsSingle();
+        }
+
+        private TView NewView<TView>() where TView : MonoBehaviour
+        {
+            var view = new GameObject(typeof(TView).Name);
+            view.SetActive(false);
+            view.transform.SetParent(transform, false);
+            return Container.InstantiateComponent<TView>(view);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+/*
+ * Builds the districts map from the static data and the player's progress: every level numbered
+ * across districts, Completed before the level to play, Current for it, Locked after it, a
+ * district's last level its boss. The map saved before a table lets the lobby animate from it.
+ */
+using System.Linq;
+using XPool.Lobby.UI;
+
+namespace XPool.Lobby
+{
+    public class MapDataProvider
+    {
+        private readonly PlayerProfile _playerProfile;
+        private readonly IGameStaticDataProvider _gameStaticDataProvider;
+
+        public MapDataProvider(PlayerProfile playerProfile, IGameStaticDataProvider gameStaticDataProvider)
+        {
+            _playerProfile = playerProfile;
+            _gameStaticDataProvider = gameStaticDataProvider;
+        }
+
+        public MapData SavedMapData { get; private set; }
+
+        public void SaveMapData() => SavedMapData = GetActualMapData();
+
+        public MapData GetActualMapData()
+        {
+            var playLevelId = _playerProfile.PlayLevel.Id;
+            uint index = 0;
+            return new MapData(_gameStaticDataProvider.Current.Districts.Select(district =>
+            {
+                var levels = district.Levels.Select((level, i) => new LevelData
+                {
+                    Index = index++,
+                    LevelState = level.Id < playLevelId ? LevelState.Completed
+                        : level.Id == playLevelId ? LevelState.Current : LevelState.Locked,
+                    LevelType = i == district.Levels.Count - 1 ? LevelType.Boss : LevelType.Common
+                }).ToArray();
+                return new DistrictData
+                {
+                    DistrictName = district.Name,
+                    ClubData = new ClubData
+                    {
+                        Name = district.Name,
+                        ClubState = levels.All(level => level.LevelState == LevelState.Completed) ? ClubState.Owned
+                            : levels.Any(level => level.LevelState == LevelState.Current) ? ClubState.Unlocked : ClubState.Locked
+                    },
+                    LevelsData = levels
+                };
+            }).ToArray());
+        }
+    }
+}
