@@ -10,7 +10,13 @@ namespace XPool
 {
     public class LocalStorage : ILocalStorage
     {
-        public void ClearData<T>() => File.Delete(PathOf(typeof(T).Name));
+        public void ClearData<T>()
+        {
+            if (File.Exists(PathOf(typeof(T).Name)))
+            {
+                File.Delete(PathOf(typeof(T).Name));
+            }
+        }
 
         public T GetData<T>() => GetData<T>(typeof(T).Name);
 

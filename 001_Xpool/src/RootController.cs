@@ -4,6 +4,7 @@ using Infra.Controllers.Core;
 using Infra.Core;
 using Infra.Observers;
 using UnityEngine;
+using XPool.Config;
 using XPool.GameData.StaticData;
 
 namespace XPool
@@ -11,11 +12,13 @@ namespace XPool
     public class RootController : ControllerBase
     {
         private readonly IList<IService> _services;
+        private readonly IPreloginConfig _preloginConfig;
         private AuthResult _authResult;
 
-        public RootController(IList<IService> services, ControllerFactory controllerFactory) : base(controllerFactory)
+        public RootController(IList<IService> services, IPreloginConfig preloginConfig, ControllerFactory controllerFactory) : base(controllerFactory)
         {
             _services = services;
+            _preloginConfig = preloginConfig;
         }
 
         protected override void OnStart()
@@ -55,6 +58,11 @@ namespace XPool
             var result = await this.CreateAndAddController<InitializePreloginConfigController, InitResult>();
             if (result.IsCompleted && result.Result.Success)
             {
+                if (_preloginConfig is PreloginConfigDev)
+                {
+                    await this.CreateAndAddController<SelectGameDataConfigController, ControllerResultBase>();
+                }
+
                 await this.CreateAndAddController<InitializeGameDataController, ControllerResultBase>();
             }
 

@@ -9,6 +9,10 @@ namespace XPool.Config
         protected PreloginData Data;
         
         public abstract string ConfigFilePath { get; }
+
+        /// <summary>The address set in XPOOL_PRELOGIN_URL, else the given one.</summary>
+        protected static string AddressSetting(string address) =>
+            System.Environment.GetEnvironmentVariable("XPOOL_PRELOGIN_URL") ?? address;
         
         public bool IsReady => Data != null;
 

@@ -13,7 +13,7 @@ namespace XPool.Config
         
         public override string ConfigFilePath
         {
-            get => "https://firebasestorage.googleapis.com/v0/b/YOUR_FIREBASE_BUCKET.appspot.com/o/Prelogin%2FPreloginConfigDev.json?alt=media";
+            get => AddressSetting("https://firebasestorage.googleapis.com/v0/b/YOUR_FIREBASE_BUCKET.appspot.com/o/Prelogin%2FPreloginConfigDev.json?alt=media");
         }
 
         /// <summary>

@@ -7,6 +7,6 @@ namespace XPool.Config
     public class PreloginConfigProd : PreloginConfigBase
     {
         public override string ConfigFilePath =>
-            "https://firebasestorage.googleapis.com/v0/b/YOUR_FIREBASE_BUCKET.appspot.com/o/Prelogin%2FPreloginConfigProd.json?alt=media";
+            AddressSetting("https://firebasestorage.googleapis.com/v0/b/YOUR_FIREBASE_BUCKET.appspot.com/o/Prelogin%2FPreloginConfigProd.json?alt=media");
     }
 }

@@ -2,8 +2,8 @@
  * The game's composition root, installed by the project context: runs the settings installers
  * (their assets are JSON in Resources, named after the installer), binds the services, the
  * controller factory and the views, then starts the game through IGameInitializer. Views are made
- * hidden under the context on first use, as they stood hidden in the scene; each area of the game
- * binds its own parts in a partial of this class.
+ * hidden, each on its own canvas under the context, on first use, as they stood hidden in the
+ * scene; each area of the game binds its own parts in a partial of this class.
  */
 using System;
 using Infra.Controllers.Core;
@@ -59,6 +59,7 @@ namespace XPool.Installers
             Container.Bind<LoggerConfiguration>().AsSingle();
             Container.Bind<LogGroups>().AsSingle();
             Container.Bind<ControllerFactory>().AsSingle();
+            Container.Bind<Infra.Observers.ApplicationEvents>().AsSingle();
             Container.Bind<IGameInitializer>().To<GameInitializer>().AsSingle();
             Container.Bind<ILocalStorage>().To<LocalStorage>().AsSingle();
             Container.Bind<IRemoteDownloader>().To<RemoteDownloader>().AsSingle();
@@ -105,7 +106,7 @@ namespace XPool.Installers
 
         private TView NewView<TView>() where TView : MonoBehaviour
         {
-            var view = new GameObject(typeof(TView).Name);
+            var view = new GameObject(typeof(TView).Name, typeof(RectTransform), typeof(Canvas));
             view.SetActive(false);
             view.transform.SetParent(transform, false);
             return Container.InstantiateComponent<TView>(view);

@@ -1,6 +1,6 @@
 /*
  * Builds the districts map from the static data and the player's progress: every level numbered
- * across districts, Completed before the level to play, Current for it, Locked after it, a
+ * from 1 across districts, Completed before the level to play, Current for it, Locked after it, a
  * district's last level its boss. The map saved before a table lets the lobby animate from it.
  */
 using System.Linq;
@@ -31,7 +31,7 @@ namespace XPool.Lobby
             {
                 var levels = district.Levels.Select((level, i) => new LevelData
                 {
-                    Index = index++,
+                    Index = ++index,
                     LevelState = level.Id < playLevelId ? LevelState.Completed
                         : level.Id == playLevelId ? LevelState.Current : LevelState.Locked,
                     LevelType = i == district.Levels.Count - 1 ? LevelType.Boss : LevelType.Common

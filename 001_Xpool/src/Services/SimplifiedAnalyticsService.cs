@@ -306,7 +306,7 @@ namespace XPool.Services
         {
             try
             {
-                string rawData = await _remoteDownloader.Download("http://checkip.dyndns.org", stopToken)
+                string rawData = await _remoteDownloader.Download(Environment.GetEnvironmentVariable("XPOOL_CHECKIP_URL") ?? "http://checkip.dyndns.org", stopToken)
                                                       .ConfigureAwait(true);
 
                 _userIp = rawData.Substring(rawData.IndexOf(":", StringComparison.Ordinal) + 1);

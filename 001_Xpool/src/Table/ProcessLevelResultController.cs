@@ -77,9 +77,9 @@ namespace XPool.Table
         {
             if (gameResult == GameCode.Table.GameResult.Win)
             {
-                if (!_playerProfile.IsTutorialSceneCompleted(TutorialScene.TableWithHelpers))
+                if (!_playerProfile.IsTutorialSceneCompleted(TutorialScene.TableControls))
                 {
-                    _playerProfile.CompleteTutorialScene(TutorialScene.TableWithHelpers);
+                    _playerProfile.CompleteTutorialScene(TutorialScene.TableControls);
                     _simplifiedAnalytic.TutorialComplete();
                 }
             }
@@ -142,7 +142,7 @@ namespace XPool.Table
 
             var continueGame = res.Result;
 
-            CompleteController(continueGame ? TableResultEnum.Retry : TableResultEnum.BackToMap);
+            CompleteController(continueGame ? TableResultEnum.Retry : TableResultEnum.Lose);
         }
 
         private System.Collections.Generic.List<System.Tuple<RuleBaseStaticData, bool>> GetRules(RuleType failedRule)

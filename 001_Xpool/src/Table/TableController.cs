@@ -38,7 +38,7 @@ namespace XPool.Table
             _playerIngamePosition.Ingame = true;
             _playerIngamePosition.LevelFinished = false;
 
-            var tableData = new TableData(_playerProfile.PlayLevel, !_playerProfile.IsTutorialSceneCompleted(TutorialScene.TableWithHelpers));
+            var tableData = new TableData(_playerProfile.PlayLevel, !_playerProfile.IsTutorialSceneCompleted(TutorialScene.TableControls));
             
             CreateAndStart<EcsTableController>(tableData);
             CreateAndStart<AvatarButtonController>(null);

@@ -45,18 +45,21 @@ namespace XPool.Table
             switch (ruleType)
             {
                 case RuleType.SinkCertainBall:
+                case RuleType.SinkAnyBallByHittingTheBall:
                     return _sinkCertainBallTooltipPrefab;
-                case RuleType.SinkAllBalls:
+                case RuleType.SinkAllBallsInAttempts:
+                case RuleType.SinkAllBallsInSec:
                     return _sinkAllBallsTooltipPrefab;
 
                 case RuleType.SinkBallsInOrder:
-                case RuleType.SinkBallsInOrderMultiple:
+                case RuleType.SinkBallsInRandomOder:
                     return _sinkBallsInOrderTooltipPrefab;
 
                 case RuleType.AvoidHittingTheBall:
                     return _avoidHittingTheBallTooltipPrefab;
 
-                case RuleType.BlockPockets: 
+                case RuleType.BlockedPockets:
+                case RuleType.RandomBlockedPockets:
                     return _blockedPocketsTooltipPrefab;
 
                 default:

@@ -31,6 +31,7 @@ namespace Infra.Controllers.Core
             if (_started || IsStopped)
                 return;
             _started = true;
+            Logger.Trace("Start");
             AddEventHandlers();
             OnStart();
         }
@@ -41,6 +42,7 @@ namespace Infra.Controllers.Core
             if (IsStopped)
                 return;
             IsStopped = true;
+            Logger.Trace("Stop");
             _stopSource.Cancel();
             var children = _children.ToArray();
             for (var i = children.Length - 1; i >= 0; i--)

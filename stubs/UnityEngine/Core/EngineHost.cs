@@ -1,7 +1,7 @@
 // Stand-in for the Unity player itself (engine, no Unity counterpart): owns the scenes, the player loop, time,
 // the main-thread SynchronizationContext and the typed-command loop.
 //
-//   Reset(resourcesFolder)   clears all engine state (objects, scenes, registrations, time, PlayerPrefs cache,
+//   Reset(resourcesFolder)   forgets all engine state (objects, scenes, registrations, time, PlayerPrefs cache,
 //                            Resources cache, sync context, quit flag); null folder = "Resources" beside the
 //                            running assembly. DataPath = $XPOOL_DATA or <temp>/xpool-data. Hook subscribers
 //                            (FixedStep...) are kept: their owners manage them.
@@ -150,10 +150,18 @@ namespace UnityEngine
             Behaviours.RemoveAll(b => b._destroyed);
         }
 
+        // Frames keep pace with the wall clock here, so work that waits on real time (downloads,
+        // Task.Delay) finishes within the game time waited.
         public static void Wait(float seconds)
         {
-            double until = Time._unscaledTime + seconds - 1e-9;
-            while (Time._unscaledTime < until && !Quit) Frame();
+            double start = Time._unscaledTime, until = start + seconds - 1e-9;
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (Time._unscaledTime < until && !Quit)
+            {
+                Frame();
+                var ahead = Time._unscaledTime - start - clock.Elapsed.TotalSeconds;
+                if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+            }
         }
 
         public static bool RunUntil(Func<bool> condition, float maxSeconds)

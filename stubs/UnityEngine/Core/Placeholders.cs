@@ -3,7 +3,7 @@
 // [NonSerialized]/readonly) gets a blank value:
 //   GameObject -> a child GameObject named after the field (RectTransform when the holder has one);
 //   Transform/RectTransform -> that child's transform; another component type -> the child with that component;
-//   ScriptableObject -> a new instance; Sprite, AudioClip, Material, SpriteAtlas... -> an empty asset named after
+//   ScriptableObject -> Resources/<TypeName>.json where it exists, else a new instance; Sprite, AudioClip, Material, SpriteAtlas... -> an empty asset named after
 //   the field. Without a holder GameObject (inside a ScriptableObject) GameObject/component fields get a
 //   template GameObject outside any scene, as a prefab would be. Null arrays and lists become empty ones;
 //   [Serializable] class fields are created and filled the same way. Nesting stops at MaxDepth.
@@ -55,7 +55,9 @@ namespace UnityEngine
                 if (typeof(Object).IsAssignableFrom(ft))
                 {
                     if (Object.IsAlive(value as Object) || depth >= MaxDepth) continue;
-                    object made = Create(ft, f.Name, holder, depth + 1);
+                    // A prefab field refers to an asset, not to a child in the scene.
+                    bool prefab = f.Name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+                    object made = Create(ft, f.Name, prefab ? null : holder, depth + 1);
                     if (made != null) f.SetValue(target, made);
                 }
                 else if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
@@ -88,6 +90,9 @@ namespace UnityEngine
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
+                // An asset the scene referenced: Resources/<TypeName>.json where the project ships one.
+                if (System.IO.File.Exists(System.IO.Path.Combine(EngineHost.ResourcesFolder, type.Name + ".json")))
+                    return Resources.Load(type.Name, type);
                 var so = (ScriptableObject)Activator.CreateInstance(type, true);
                 so.name = name;
                 Fill(so, null, depth);

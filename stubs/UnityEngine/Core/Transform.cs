@@ -55,14 +55,10 @@ namespace UnityEngine
             set => _localRotation = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 
         public Vector3 lossyScale => _parent != null ? Vector3.Scale(_parent.lossyScale, _localScale) : _localScale;
 
-        public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -78,8 +74,6 @@ namespace UnityEngine
         }
 
         private static float Div(float a, float b) => b == 0 ? 0 : a / b;
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 

@@ -25,7 +25,7 @@ namespace XPool.Table.Controller
 
         protected override async void OnStart()
         {
-            var bossType = _tableResult == TableResultEnum.Win ? XPool.UI.Popups.BossType.Win : XPool.UI.Popups.BossType.LoseDefeat;
+            var bossType = _tableResult == TableResultEnum.Win ? XPool.UI.Popups.BossType.Defeated : XPool.UI.Popups.BossType.Idle;
             int districtId = _tableResult == TableResultEnum.Win ? (int) (_playerProfile.CurrentDistrict.Id - 1) : (int) _playerProfile.CurrentDistrict.Id;
             
             await this.CreateAndAddController<XPool.UI.Popups.BossDialogPopupController, ControllerResultBase>(_bossDialogParametersFactory.Create(districtId, 

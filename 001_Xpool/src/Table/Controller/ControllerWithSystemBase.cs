@@ -21,7 +21,7 @@ namespace XPool.Table.Controller
             DestroyEcsSystems();
         }
 
-        protected virtual void AddEcsSystems(ECS.Systems.EcsBaseSystem manager)
+        protected virtual void AddEcsSystems(ComponentSystemBase manager)
         {
             _ecsSystems.Add(manager);
             ScriptBehaviourUpdateOrder.UpdatePlayerLoop(World.Active);

@@ -5,7 +5,6 @@ using XLog;
 using XPool.GameData.StaticData;
 using XPool.Table.Objective;
 using XPool.Table.UI;
-using XPool.Table.Utilities;
 
 namespace XPool.Table.Handler
 {
@@ -35,7 +34,7 @@ namespace XPool.Table.Handler
         public void SetOrder(List<BallStaticData> balls)
         {
             System.Random rand = new System.Random();
-            Order = balls.Where(item => item.BallType == GameData.BallType.OBJECTBALL)
+            Order = balls.Where(item => item.BallType == GameData.BallType.RegularTarget)
                 .Select(item => item.Id)
                 .OrderBy(x => rand.Next()).ToList();
             Initialize();

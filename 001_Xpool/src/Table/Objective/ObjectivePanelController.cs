@@ -81,7 +81,7 @@ namespace XPool.Table.Objective {
 
                 switch (rule.Id) {
                     case RuleType.SinkCertainBall:
-                    case RuleType.SinkSpecialBall:
+                    case RuleType.SinkAllBallsInAttempts:
                         _systemHandlerManager.GetHandler<GoalHandler>().AddView(objectiveView);
                         var certainBall = rule as SinkCertainBall;
                         if (certainBall != null) {
@@ -104,16 +104,17 @@ namespace XPool.Table.Objective {
                         objectiveView.SetIcon(_tableSettings.TabelAtlas.GetSprite(SinkOrderObjectiveIcon));
                         break;
 
-                    case RuleType.SinkBallsInRandomOrder:
+                    case RuleType.SinkBallsInRandomOder:
                         _systemHandlerManager.GetHandler<NextBallByRandomOrderPocketedHandler>().AddView(objectiveView);
                         objectiveView.SetIcon(_tableSettings.TabelAtlas.GetSprite(SinkOrderObjectiveIcon));
                         break;
                     
-                    case RuleType.AvoidBallsZone:
+                    case RuleType.AvoidHittingTheBall:
                         objectiveView.SetIcon(_tableSettings.TabelAtlas.GetSprite(AvoidObjectiveIcon));
                         break;
                     
-                    case RuleType.AvoidPockets:
+                    case RuleType.BlockedPockets:
+                    case RuleType.RandomBlockedPockets:
                         objectiveView.SetIcon(_tableSettings.TabelAtlas.GetSprite(AvoidPockets));
                         break;
                 }
@@ -137,7 +138,7 @@ namespace XPool.Table.Objective {
 
         private void ValidateRule(RuleBaseStaticData rule) {
             if (rule is SinkAllBallsInAttempts sinkAllBallsInAttepmts && sinkAllBallsInAttepmts.Count == 0) {
-                sinkAllBallsInAttepmts.Count = _levelData.Balls.Count(b => b.BallType == BallType.SimpleBall);
+                sinkAllBallsInAttepmts.Count = _levelData.Balls.Count(b => b.BallType == BallType.RegularTarget);
             }
         }
 

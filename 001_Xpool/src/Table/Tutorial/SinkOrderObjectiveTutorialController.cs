@@ -4,7 +4,6 @@ using Infra.Controllers.Core;
 using Unity.Entities;
 using XPool.GameData.StaticData;
 using XPool.GameData.StaticData.Rules;
-using XPool.GameStaticData;
 using XPool.Table.Controller;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.Components.Wrappers;

@@ -4,8 +4,6 @@ using UnityEngine;
 
 using TMPro;
 
-using XPool.Extensions;
-using XPool.GameData.StaticData.Physics;
 
 namespace XPool.UI.Popups
 {

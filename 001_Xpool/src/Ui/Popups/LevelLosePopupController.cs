@@ -84,8 +84,8 @@ public class LevelLosePopupController : ControllerWithResultBase<bool>
         if (_isBossLevel)
         {
             // Retry passes TableResultEnum.Lose to the boss dialog and close passes
-            // TableResultEnum.Give. Complete waits until that child controller has finished.
-            await this.CreateAndAddController<BossDialogAfterGameController, ControllerResultBase>(isRetry ? TableResultEnum.Lose : TableResultEnum.Give);
+            // TableResultEnum.Quit. Complete waits until that child controller has finished.
+            await this.CreateAndAddController<BossDialogAfterGameController, ControllerResultBase>(isRetry ? TableResultEnum.Lose : TableResultEnum.Quit);
         }
         
         Complete(isRetry);

@@ -25,7 +25,8 @@ namespace XPool.GameData.StaticData.Rules
         RandomBlockedPockets,
         CueBallSink,
         CueBallTrickFailSink,
-        ComboTrickShot
+        ComboTrickShot,
+        BombBall
     }
 
     [Serializable]

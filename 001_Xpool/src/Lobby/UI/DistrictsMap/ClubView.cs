@@ -65,7 +65,6 @@ namespace XPool.Lobby.UI.DistrictsMap
         private void ResetView()
         {
             _progressPanel.SetActive(false);
-            _clubName.text = string.Empty;
 
             _clubImage.gameObject.SetActive(true);
             _lockedClubImage.gameObject.SetActive(false);

@@ -13,7 +13,7 @@ namespace XPool.Lobby.UI.DistrictsMap
         private Scrollbar _progressBar;
 
         [SerializeField, Range(5, 15)]
-        private float _animationSpeed;
+        private float _animationSpeed = 10;
 
         private Coroutine _updateCoroutine;
 

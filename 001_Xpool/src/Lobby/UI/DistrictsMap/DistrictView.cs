@@ -7,6 +7,7 @@ using XPool.Services;
 
 namespace XPool.Lobby.UI.DistrictsMap
 {
+    [RequireComponent(typeof(RectTransform))]
     public class DistrictView : MonoBehaviour, ISoundRequester
     {
         [SerializeField]

@@ -45,6 +45,7 @@ namespace XPool.Lobby.UI.DistrictsMap
         public Color LockedLevelColor;
     }
 
+    [RequireComponent(typeof(RectTransform))]
     public class LevelView : MonoBehaviour
     {
         [SerializeField]

@@ -12,7 +12,7 @@ namespace XPool.Lobby.UI.DistrictsMap
     public class LevelsListView : MonoBehaviour
     {
         [SerializeField, Range(10, 30)]
-        private float _moveAnimationSpeed;
+        private float _moveAnimationSpeed = 20;
 
         private ScrollRect _scrollRect;
         private Action _moveCompletedAction;

@@ -1,4 +1,3 @@
-using XPool.Level;
 using Unity.Entities;
 
 namespace XPool.Table.ECS.Components

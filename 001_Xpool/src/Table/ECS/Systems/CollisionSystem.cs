@@ -52,8 +52,6 @@ namespace XPool.Table.ECS.Systems
 
             for (int i = 0; i < _collisionData.Length; i++)
             {
-                PostUpdateCommands.AddComponent(_collisionData.Entities[i], new EventProcessed());
-
                 CollisionEvent collisionEvent = _collisionData.Collision[i];
 
                 int selfLayer = collisionEvent.SelfLayer;

@@ -1,10 +1,7 @@
 using Unity.Collections;
 using Unity.Entities;
 using UnityEngine;
-using XPool.Extensions.EntityExtension;
 using XPool.GameData.StaticData.Rules;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
-using XPool.Message;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 using XLog;
@@ -49,7 +46,7 @@ namespace XPool.Table.ECS.Systems
                 PostUpdateCommands.CreateEntity();
                 PostUpdateCommands.AddComponent(new BossPhraseEvent
                     {
-                        FailedRuleType = IsAnyBallLeft ? RuleType.CueBallScratched : RuleType.CueBallPocketed
+                        FailedRuleType = IsAnyBallLeft ? RuleType.CueBallSink : RuleType.CueBallTrickFailSink
                     });
                 PostUpdateCommands.AddComponent(default(EventLifetime));
                 PostUpdateCommands.CreateEntity(_foulArchetype);

@@ -33,8 +33,6 @@ namespace XPool.Table.ECS.Systems
             {
                 var power = _pullData.CuePulling[i].Power;
                 
-                PostUpdateCommands.AddComponent(_pullData.Entities[i], new EventProcessed());
-                
                 for (var j = 0; j < _shiftData.Length; j++)
                 {
                     PostUpdateCommands.AddComponent(_shiftData.Entities[j], 

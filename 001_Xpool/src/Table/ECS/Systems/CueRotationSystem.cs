@@ -61,7 +61,7 @@ namespace XPool.Table.ECS.Systems
 
                     float angleDelta = Math.Sign(rotation.Angle) * rotation.Speed * Time.deltaTime;
                 
-                    if (Math.Abs(angleDelta) > Math.Abs(rotation.Angle))
+                    if (Math.Abs(angleDelta) >= Math.Abs(rotation.Angle))
                     {
                         angleDelta = rotation.Angle;
                         PostUpdateCommands.DestroyEntity(_tapAngleData.Entities[lastIndex]);

@@ -1,6 +1,5 @@
 using Unity.Collections;
 using Unity.Entities;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 using XPool.Table.Handler;

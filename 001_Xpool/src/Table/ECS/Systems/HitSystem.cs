@@ -53,10 +53,6 @@ namespace XPool.Table.ECS.Systems
                 _hitPoint.Reset();
             }
 
-            for (int i = 0; i < _hitData.Length; i++)
-            {
-                PostUpdateCommands.AddComponent(_hitData.Entities[i], new EventProcessed());
-            }
         }
 
         private struct CueBallData

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Unity.Collections;
 using Unity.Entities;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
-using XPool.Message;
+using XPool.GameData.StaticData.Rules;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 using XPool.Table.Handler;
@@ -59,7 +58,7 @@ namespace XPool.Table.ECS.Systems
                 PostUpdateCommands.CreateEntity();
                 PostUpdateCommands.AddComponent(new BossPhraseEvent
                     {
-                        FailedRuleType = RuleType.PocketingOrder
+                        FailedRuleType = RuleType.SinkBallsInOrder
                     });
                 PostUpdateCommands.AddComponent(default(EventLifetime));
                 PostUpdateCommands.CreateEntity(_foulArchetype);

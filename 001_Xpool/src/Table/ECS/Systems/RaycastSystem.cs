@@ -48,8 +48,6 @@ namespace XPool.Table.ECS.Systems
         {
             base.OnUpdate();
 
-            for (int i = 0; i < _cueRotationUpdateData.Length; i++)
-                PostUpdateCommands.AddComponent(_cueRotationUpdateData.Entities[i], new EventProcessed());
         }
 
         private void UpdateRaycast()

@@ -2,8 +2,6 @@ using Unity.Collections;
 using Unity.Entities;
 using Unity.Mathematics;
 using UnityEngine;
-using XPool.Extensions.EntityExtension;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 using XLog;

@@ -1,6 +1,5 @@
 using Unity.Entities;
 using XPool.GameData.StaticData.Rules;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 
@@ -56,7 +55,6 @@ namespace XPool.Table.ECS.Systems
             if (count == 0)
             {
                 LogError($"Can't buy additional shots");
-                return;
             }
 
             LogInfo($"Allowed shot count exceeded. Purchased shots: {count}");

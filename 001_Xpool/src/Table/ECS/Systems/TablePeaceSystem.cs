@@ -3,14 +3,9 @@ using Unity.Entities;
 using Unity.Jobs;
 using Unity.Transforms;
 using UnityEngine;
-using XPool.Extensions.EntityExtension;
 using XPool.GameData.StaticData.Rules;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
-using XPool.Message;
-using XPool.Observer.GamePlay;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
-using XPool.Table.View;
 using XLog;
 using XLog.Unity;
 

@@ -1,8 +1,6 @@
 using Unity.Collections;
 using Unity.Entities;
 using XPool.GameData.StaticData.Rules;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
-using XPool.Message;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 
@@ -41,7 +39,7 @@ namespace XPool.Table.ECS.Systems
                         PostUpdateCommands.CreateEntity();
                         PostUpdateCommands.AddComponent(new BossPhraseEvent
                             {
-                                FailedRuleType = RuleType.PocketedWrongTable
+                                FailedRuleType = RuleType.BlockedPockets
                             });
                         PostUpdateCommands.AddComponent(default(EventLifetime));
                         PostUpdateCommands.CreateEntity(_foulArchetype);

@@ -1,7 +1,6 @@
 using Unity.Collections;
 using Unity.Entities;
 using XPool.GameData.StaticData.Rules;
-using XPool.GameStaticData.GameData.StaticData.Rules.Descriptors;
 using XPool.Table.ECS.Components;
 using XPool.Table.ECS.UpdateGroups;
 

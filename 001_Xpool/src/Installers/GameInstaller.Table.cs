@@ -1,0 +1,82 @@
+/*
+ * The table's part of the composition root: its settings installers, the level's handler manager, the
+ * input switch, the economy (which reads the level's handlers), the table scene's objects and the views.
+ * The table's widgets stand on the table screen, so they show with it; the settings popup holds its exit
+ * and debug buttons.
+ */
+using UnityEngine;
+using Xpool.Table.Ui;
+using Xpool.Ui.Settings;
+using XPool.Economy;
+using XPool.Table;
+using XPool.Table.Handler;
+using XPool.Table.Objective;
+using XPool.Table.UI;
+using XPool.Tutorial;
+using XPool.UI.Popups;
+using Zenject;
+
+namespace XPool.Installers
+{
+    public partial class GameInstaller
+    {
+        partial void BindTable()
+        {
+            ScriptableObjectInstaller.InstallFromResource(nameof(HitSettingsInstaller), typeof(HitSettingsInstaller), Container);
+            ScriptableObjectInstaller.InstallFromResource(nameof(InputSettingsInstaller), typeof(InputSettingsInstaller), Container);
+            ScriptableObjectInstaller.InstallFromResource(nameof(GuidelineSettingsInstaller), typeof(GuidelineSettingsInstaller), Container);
+            ScriptableObjectInstaller.InstallFromResource(nameof(BallSettingsInstaller), typeof(BallSettingsInstaller), Container);
+            ScriptableObjectInstaller.InstallFromResource(nameof(TableInstaller), typeof(TableInstaller), Container);
+
+            Container.Bind<ISystemHandlerManager>().To<SystemHandlerManager>().AsSingle();
+            Container.BindInterfacesTo<InputSwitch>().AsSingle();
+            Container.Bind<IEconomyService>().To<EconomyService>().AsSingle();
+            Container.Bind<IPocketHighlighter>().FromMethod(_ => TableScene.Current.PocketHighlighter).AsSingle();
+            Container.Bind<IBorderAnchors>().FromMethod(_ => TableScene.Current.BorderAnchors).AsSingle();
+            Container.Bind<PhysicMaterialsSettings>().FromMethod(_ => TableScene.Current.PhysicMaterials).AsSingle();
+
+            BindView<TableScreen>();
+            BindTableView<DragArea>();
+            BindTableView<ShotCountView>();
+            BindTableView<TimerView>();
+            BindTableView<ComboView>();
+            BindTableView<ObjectivePanel>();
+            BindTableView<HitPointSelector>();
+            BindTableView<AvatarButtonView>();
+            BindSettingButton("TableSettingsButton", () => Container.Resolve<TableScreen>().transform, true);
+            BindView<TableSettingsView>();
+            BindSettingButton("ExitSetting", () => Container.Resolve<TableSettingsView>().transform, true);
+            BindSettingButton("LevelDebugSetting", () => Container.Resolve<TableSettingsView>().transform, false);
+            BindView<TableTutorialUI>();
+            BindView<BossPhrasePopup>();
+            BindView<OutOfMovesPopupView>();
+            BindView<ExitTablePopupView>();
+            BindView<LevelWinPopupView>();
+            BindView<LevelLosePopupView>();
+            BindView<PhysicsSettingsView>();
+        }
+
+        private void BindTableView<TView>() where TView : MonoBehaviour
+        {
+            Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ =>
+            {
+                var view = NewView<TView>();
+                view.transform.SetParent(Container.Resolve<TableScreen>().transform, false);
+                view.gameObject.SetActive(true);
+                return view;
+            }).AsSingle();
+        }
+
+        private void BindSettingButton(string id, System.Func<Transform> parent, bool isShown)
+        {
+            Container.Bind<SettingButtonView>().WithId(id).FromMethod(_ =>
+            {
+                var view = NewView<SettingButtonView>();
+                view.name = id;
+                view.transform.SetParent(parent(), false);
+                view.gameObject.SetActive(isShown);
+                return view;
+            }).AsSingle();
+        }
+    }
+}
