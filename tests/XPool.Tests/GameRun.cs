@@ -41,6 +41,18 @@ namespace XPool.Tests
 
         public string File(string name) => System.IO.File.ReadAllText(Path.Combine(DataPath, name));
 
+        /// <summary>Stores a profile that has passed the first-run screens, and the energy it has.</summary>
+        public GameRun WithProfile(uint balance = 500, uint lastCompletedLevel = 0, uint energy = 5)
+        {
+            Directory.CreateDirectory(DataPath);
+            System.IO.File.WriteAllText(Path.Combine(DataPath, "PlayerProfileData.json"),
+                "{\"Id\": \"test-player\", \"Balance\": " + balance + ", \"LastCompletedLevelId\": " + lastCompletedLevel +
+                ", \"PlayerAvatarId\": \"avatar_2\", \"IsGdprAccepted\": true}");
+            System.IO.File.WriteAllText(Path.Combine(DataPath, "EnergyData.json"),
+                "{\"Energy\": " + energy + ", \"LastChangedTime\": \"" + DateTime.Now.ToString("o") + "\"}");
+            return this;
+        }
+
         /// <summary>Points the prelogin config at the stand-in server on this machine, starting it once.</summary>
         public GameRun WithConfigServer()
         {

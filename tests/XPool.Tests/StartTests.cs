@@ -55,12 +55,13 @@ namespace XPool.Tests
         }
 
         [Fact]
-        public void AcceptingTheConsentStoresItAndStartsAnalytics()
+        public void TheConsentLinksOpenAndAcceptingStoresItAndStartsAnalytics()
         {
             var run = new GameRun();
-            var output = run.Play("wait 3", "show", Accept, "wait 1", "show");
+            var output = run.Play("wait 3", "show", "click ProjectContext/GdprPopupView/_bodyText#privacy", Accept, "wait 1", "show");
 
             Assert.Contains("GdprPopupView/_acceptButton [button]", output);
+            Assert.Contains("OpenURL: https://www.gamestudio.example/privacy-policy/", output);
             Assert.Contains("\"IsGdprAccepted\": true", run.File("PlayerProfileData.json"));
             var analytics = run.File("analytics.jsonl");
             Assert.Contains("\"Type\":\"GDPREvent\"", analytics);
@@ -87,7 +88,7 @@ namespace XPool.Tests
             var run = new GameRun();
             run.Play("wait 3", Accept, "wait 1", "click ProjectContext/ChooseAvatarScreen/_chooseButton", "wait 1");
             var profile = run.File("PlayerProfileData.json");
-            File.WriteAllText(Path.Combine(run.DataPath, "EnergyData.json"), "{\"Energy\": 3, \"LastChangedTime\": \"2100-01-01T00:00:00\"}");
+            File.WriteAllText(Path.Combine(run.DataPath, "EnergyData.json"), "{\"Energy\": 3, \"LastChangedTime\": \"" + System.DateTime.Now.ToString("o") + "\"}");
 
             var output = run.Play("wait 3", "show");
 

@@ -51,7 +51,14 @@ namespace XPool.Installers
             BindView<BossPhrasePopup>();
             BindView<OutOfMovesPopupView>();
             BindView<ExitTablePopupView>();
-            BindView<LevelWinPopupView>();
+            Container.BindInterfacesAndSelfTo<LevelWinPopupView>().FromMethod(_ =>
+            {
+                // The win view takes its base view in Awake: woken once, as it woke in the scene, then hidden.
+                var view = NewView<LevelWinPopupView>();
+                view.gameObject.SetActive(true);
+                view.gameObject.SetActive(false);
+                return view;
+            }).AsSingle();
             BindView<LevelLosePopupView>();
             BindView<PhysicsSettingsView>();
         }

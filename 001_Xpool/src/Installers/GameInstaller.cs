@@ -2,8 +2,9 @@
  * The game's composition root, installed by the project context: runs the settings installers
  * (their assets are JSON in Resources, named after the installer), binds the services, the
  * controller factory and the views, then starts the game through IGameInitializer. Views are made
- * hidden, each on its own canvas under the context, on first use, as they stood hidden in the
- * scene; each area of the game binds its own parts in a partial of this class.
+ * from their prefabs (Resources/Views), hidden, each on its own canvas under the context, on first
+ * use, as they stood hidden in the scene; each area of the game binds its own parts in a partial
+ * of this class.
  */
 using System;
 using Infra.Controllers.Core;
@@ -106,10 +107,13 @@ namespace XPool.Installers
 
         private TView NewView<TView>() where TView : MonoBehaviour
         {
-            var view = new GameObject(typeof(TView).Name, typeof(RectTransform), typeof(Canvas));
-            view.SetActive(false);
+            var prefab = Resources.Load<TView>("Views/" + typeof(TView).Name);
+            prefab.gameObject.SetActive(false);
+            var view = Container.InstantiatePrefabForComponent<TView>(prefab);
+            view.name = typeof(TView).Name;
+            view.gameObject.AddComponent<Canvas>();
             view.transform.SetParent(transform, false);
-            return Container.InstantiateComponent<TView>(view);
+            return view;
         }
     }
 }

@@ -2,12 +2,14 @@
 //   TextAsset        <path>.json, .txt or .bytes (null when missing, as in Unity);
 //   ScriptableObject <path>.json deserialized into its serialized fields (see UnityJson), else a blank instance;
 //   SpriteAtlas      blank atlas; <path>.json, if present, is the array of sprite names it lists;
-//   GameObject/component prefab: a blank template GameObject named after the path, outside any scene;
+//   GameObject/component prefab: a blank template GameObject named after the path, outside any scene, with the
+//                    components and values <path>.json gives (see ApplyPrefabData);
 //   Sprite, AudioClip, Material...: an empty asset named after the path.
 // Loaded assets are cached per path and type until UnloadAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine.U2D;
 
@@ -59,14 +61,45 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 var template = new GameObject(name, false, false) { _isAsset = true };
-                if (type == typeof(GameObject)) return template;
-                return template.AddComponent(type);
+                var component = type == typeof(GameObject) ? null : template.AddComponent(type);
+                if (json != null) ApplyPrefabData(template, File.ReadAllText(json));
+                return component ?? (Object)template;
             }
             var asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             if (asset is SpriteAtlas atlas && json != null)
                 atlas.SpriteNames = JsonConvert.DeserializeObject<string[]>(File.ReadAllText(json));
             return asset;
+        }
+
+        // Prefab data: {"Child/Path:ComponentType": {member: value}}; the child path is optional and made when
+        // missing, the component is added when missing; values as JSON, an asset as its Resources path.
+        private static void ApplyPrefabData(GameObject template, string json)
+        {
+            var serializer = JsonSerializer.Create(new JsonSerializerSettings { Converters = UnityJson.Settings.Converters });
+            foreach (var entry in Newtonsoft.Json.Linq.JObject.Parse(json).Properties())
+            {
+                int colon = entry.Name.LastIndexOf(':');
+                GameObject target = template;
+                if (colon > 0)
+                    foreach (var part in entry.Name.Substring(0, colon).Split('/'))
+                    {
+                        Transform child = null;
+                        for (int i = 0; i < target.transform.childCount; i++)
+                            if (target.transform.GetChild(i).name == part) child = target.transform.GetChild(i);
+                        if (child == null)
+                        {
+                            child = new GameObject(part, false, false) { _isAsset = true }.transform;
+                            child.SetParent(target.transform, false);
+                        }
+                        target = child.gameObject;
+                    }
+                string typeName = entry.Name.Substring(colon + 1);
+                Type componentType = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                    .First(t => t.Name == typeName && typeof(Component).IsAssignableFrom(t));
+                var component = target.GetComponent(componentType) ?? target.AddComponent(componentType);
+                using (var reader = entry.Value.CreateReader()) serializer.Populate(reader, component);
+            }
         }
 
         public static void UnloadAsset(Object asset)

@@ -43,6 +43,7 @@ namespace XPool.UI.Popups
 
         public void SetPopupText(string text)
         {
+            _popupText.text = text;
         }
         
         /// <summary>

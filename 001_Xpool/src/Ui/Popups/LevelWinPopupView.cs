@@ -10,6 +10,7 @@ using UnityEngine;
 
 namespace XPool.UI.Popups
 {
+[RequireComponent(typeof(LevelCompleteBasePopupView))]
 public class LevelWinPopupView : MonoBehaviour, ILevelWinPopupView
 {
     [SerializeField] private LevelCompleteBasePopupView _baseView;

@@ -1,6 +1,7 @@
 using Infra.Controllers.Core;
 using UnityEngine;
 using Xpool.Ui.Settings;
+using XPool.UI.Popups.GameRules;
 using Zenject;
 
 namespace XPool.UI.Popups {
@@ -13,7 +14,7 @@ namespace XPool.UI.Popups {
             _playerProfile = playerProfile;
         }
 
-        protected override void SettingButtonViewOnClicked(string id) {
+        protected override async void SettingButtonViewOnClicked(string id) {
             switch (id) {
                 case "Privacy":
                     Application.OpenURL("https://www.studio.example/privacy-policy/");
@@ -22,11 +23,23 @@ namespace XPool.UI.Popups {
                     Application.OpenURL("https://www.studio.example/terms-of-service/");
                     break;
                 case "Support":
+                    // The support popup asks first; its support button opens the page.
+                    if (!(await this.CreateAndAddController<SupportPopupController, bool>()).Result)
+                        break;
                     string uri =
                         string.Format(
                             "https://support.example/support_main.do?user_id={0}&name={1}&email={2}",
                             (object) _playerProfile.Id, (object) "Pool master", (object) string.Empty);
                     Application.OpenURL(uri);
+                    break;
+                case "About":
+                    await this.CreateAndAddController<AboutPopupController, ControllerResultBase>();
+                    break;
+                case "FAQ":
+                    await this.CreateAndAddController<FAQPopupController, ControllerResultBase>();
+                    break;
+                case "GameRules":
+                    await this.CreateAndAddController<GameRulesPopupController, ControllerResultBase>();
                     break;
             }
         }

@@ -3,7 +3,6 @@ using Infra.Controllers.Core;
 using UnityEngine;
 using Xpool.Ui.Settings;
 using XPool.Services;
-using SoundSettingView = Xpool.Ui.Settings.SoundSettingView;
 
 namespace XPool.UI.Popups {
     public class LobbySettingsPopupController : ControllerWithResultBase {

@@ -1,8 +1,10 @@
 /*
  * Base class for settings rows backed by buttons. It subscribes to every injected
  * SettingButtonView and passes each click, tagged with that view's Id, to the subclass's
- * SettingButtonViewOnClicked.
+ * SettingButtonViewOnClicked; the subscriptions end when the controller stops.
  */
+using System;
+using System.Collections.Generic;
 using Infra.Controllers.Core;
 
 namespace Xpool.Ui.Settings
@@ -10,6 +12,7 @@ namespace Xpool.Ui.Settings
     public abstract class AbstractSettingButtonController : ControllerBase
     {
         private readonly SettingButtonView[] _settingButtonViews;
+        private readonly Dictionary<SettingButtonView, Action> _handlers = new Dictionary<SettingButtonView, Action>();
 
         protected abstract void SettingButtonViewOnClicked(string id);
 
@@ -30,7 +33,15 @@ namespace Xpool.Ui.Settings
         {
             base.AddEventHandlers();
             foreach (var settingButtonView in _settingButtonViews)
-                settingButtonView.Clicked += () => SettingButtonViewOnClicked(settingButtonView.Id);
+                settingButtonView.Clicked += _handlers[settingButtonView] = () => SettingButtonViewOnClicked(settingButtonView.Id);
+        }
+
+        protected override void RemoveEventHandlers()
+        {
+            foreach (var handler in _handlers)
+                handler.Key.Clicked -= handler.Value;
+            _handlers.Clear();
+            base.RemoveEventHandlers();
         }
     }
 }

@@ -1,8 +1,10 @@
 /*
  * Base class for settings rows backed by toggles. Every change on a SettingToggleView goes to
  * SettingViewOnSettingChanged along with the view's Id, and SetSettingChecked pushes a value back
- * onto the views.
+ * onto the views. The subscriptions end when the controller stops.
  */
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using Infra.Controllers.Core;
 
@@ -11,6 +13,7 @@ namespace Xpool.Ui.Settings
     public abstract class AbstractSettingToggleController : ControllerBase
     {
         private readonly SettingToggleView[] _settingViews;
+        private readonly Dictionary<SettingToggleView, Action<bool>> _handlers = new Dictionary<SettingToggleView, Action<bool>>();
 
         protected abstract void SettingViewOnSettingChanged(bool isChecked, string id);
 
@@ -31,7 +34,15 @@ namespace Xpool.Ui.Settings
         {
             base.AddEventHandlers();
             foreach (var settingView in _settingViews)
-                settingView.SettingChanged += (val) => SettingViewOnSettingChanged(val, settingView.Id);
+                settingView.SettingChanged += _handlers[settingView] = (val) => SettingViewOnSettingChanged(val, settingView.Id);
+        }
+
+        protected override void RemoveEventHandlers()
+        {
+            foreach (var handler in _handlers)
+                handler.Key.SettingChanged -= handler.Value;
+            _handlers.Clear();
+            base.RemoveEventHandlers();
         }
 
         /// <summary>
