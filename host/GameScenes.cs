@@ -34,7 +34,7 @@ namespace XPool.Host
 
         private static void BuildMain()
         {
-            new GameObject("Main");
+            XPool.Table.TableScene.Build();
         }
     }
 }

@@ -15,6 +15,9 @@ namespace XPool.Tests
     public sealed class GameRun
     {
         public const string ServerUrl = "http://127.0.0.1:18765/";
+
+        /// <summary>Time enough for the start: scene 0, the config attempt, the loader.</summary>
+        public const string Boot = "wait 5";
         private static readonly object ServerLock = new object();
         private static Process _server;
 

@@ -60,6 +60,7 @@ namespace XPool.Lobby
             CreateAndStart<EnergyController>();
             CreateAndStart<HarvestController>();
             CreateAndStart<BossController>();
+            CreateAndStart<XPool.UI.Popups.LobbySettingsButtonController>();
         }
 
         protected override void OnStop()

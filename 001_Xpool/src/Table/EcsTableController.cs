@@ -40,7 +40,7 @@ namespace XPool.Table
         private const int MaxRecordCount = 2;
         private const int TimerUpdatesPerSecond = 10;
         private const float BallMass = 0.17f;
-        private const float BallDrag = 0.5f;
+        private const float BallDrag = 0.8f;
 
         private readonly ISystemHandlerManager _handlers;
         private readonly PlayerProfile _playerProfile;
@@ -131,8 +131,9 @@ namespace XPool.Table
                 PlaceTableObject(tableObject);
             }
 
-            // A shared event is marked EventProcessed by its last consumer, and systems tied in order run in
-            // the order made: every consumer of an event runs before the one that marks it.
+            // Systems tied in order run in the order made. A shared event is marked EventProcessed by its last
+            // consumer, so every consumer of an event runs before the one that marks it. ReturnBallToTable runs
+            // before TableTurn: it sees the shot's end a frame later, once the foul of its last frame is made.
             Create<InitCueRotationSystem>(_inputSettings);
             Create<InitTransformSystem>();
             Create<DragInputSystem>();
@@ -155,11 +156,11 @@ namespace XPool.Table
             Create<RigidbodyConstrainSystem>(_ballSettings, _guidelineSettings);
             Create<FixedUpdateChangeSystem>(Time.fixedDeltaTime);
             Create<TorqueSystem>();
+            Create<ReturnBallToTableSystem>();
             Create<TablePeaceSystem>();
             Create<TableTurnSystem>(_inputSwitch);
             Create<HideStickSystem>();
             Create<RecordSystem>(MaxRecordCount);
-            Create<ReturnBallToTableSystem>();
             Create<TappedBallHighlightSystem>();
             Create<CueBallRuleSystem>();
             if (shotRule != null)
@@ -303,7 +304,7 @@ namespace XPool.Table
             var sphere = ball.AddComponent<SphereCollider>();
             sphere.radius = _ballSettings.GetBallRadius();
             sphere.sharedMaterial = _physicMaterials.BallMaterial;
-            ball.AddComponent<BallComponents>();
+            ball.AddComponent<BallComponents>().RendererTransform.gameObject.AddComponent<MeshRenderer>();
             ball.AddComponent<CollisionEmitter>();
             var wrapper = ball.AddComponent<BallComponentWrapper>();
             wrapper.Value = new Ball { Id = data.Id, InitPosition = position, PreviousFramePosition = position };

@@ -80,6 +80,7 @@ namespace XPool.Table
                 trigger.radius = PocketRadius;
                 trigger.isTrigger = true;
                 pocket.AddComponent<PocketComponentWrapper>().Value = new Pocket { Id = i + 1 };
+                Sounds(pocket, "BallHitPocketMedium", "WBallSinkLow");
                 highlights[i] = Child(pocket, "Highlight", pockets[i], 0);
                 highlights[i].SetActive(false);
             }
@@ -105,11 +106,16 @@ namespace XPool.Table
             var box = cushion.AddComponent<BoxCollider>();
             box.size = size;
             box.sharedMaterial = scene._physicMaterials.SideMaterial;
-            var sound = cushion.AddComponent<CollisionSoundDataComponent>();
-            Set(sound, "_generalBallSoundId", "BallHitWallMedium");
-            Set(sound, "_whiteBallSoundId", "BallHitWallMedium");
+            Sounds(cushion, "BallHitWallMedium", "BallHitWallMedium");
             cushion.AddComponent<BorderComponentWrapper>();
             cushion.AddComponent<TableBorderComponentWrapper>();
+        }
+
+        private static void Sounds(GameObject target, string ballSound, string cueBallSound)
+        {
+            var sounds = target.AddComponent<CollisionSoundDataComponent>();
+            Set(sounds, "_generalBallSoundId", ballSound);
+            Set(sounds, "_whiteBallSoundId", cueBallSound);
         }
 
         private static GameObject Child(GameObject parent, string name, Vector3 position, int layer)

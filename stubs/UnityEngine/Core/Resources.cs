@@ -73,10 +73,10 @@ namespace UnityEngine
         }
 
         // Prefab data: {"Child/Path:ComponentType": {member: value}}; the child path is optional and made when
-        // missing, the component is added when missing; values as JSON, an asset as its Resources path.
+        // missing, the component is added when missing; values as JSON, an asset as its Resources path (see PrefabSerializer).
         private static void ApplyPrefabData(GameObject template, string json)
         {
-            var serializer = JsonSerializer.Create(new JsonSerializerSettings { Converters = UnityJson.Settings.Converters });
+            var serializer = PrefabSerializer(template);
             foreach (var entry in Newtonsoft.Json.Linq.JObject.Parse(json).Properties())
             {
                 int colon = entry.Name.LastIndexOf(':');

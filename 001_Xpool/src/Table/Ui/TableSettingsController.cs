@@ -30,6 +30,7 @@ namespace Xpool.Table.Ui
             CreateAndStart<SoundSettingController>();
             CreateAndStart<MusicSettingController>();
             CreateAndStart<LevelExitSettingController>();
+            AddDebugController();
             _settingsView.gameObject.SetActive(true);
             // The close sound is stopped first so a close sound still playing from the last
             // dismissal does not overlap the open sound. OnStop does the same the other way round.

@@ -1,9 +1,9 @@
 /*
  * Tuning panel that builds one slider row for each physics or input value and writes every change
  * straight into the injected settings objects and the physic materials. On Start it restores the
- * saved ball size from PlayerPrefs JSON, then creates the rows. Friction and bounciness rows
- * multiply stored defaults; the other rows set absolute values. Destroying the panel resets every
- * setting and every row to its default.
+ * saved ball size from PlayerPrefs JSON, then creates the rows; every change saves it again.
+ * Friction and bounciness rows multiply stored defaults; the other rows set absolute values.
+ * Destroying the panel resets every setting and every row to its default.
  */
 using System;
 using System.Collections.Generic;
@@ -131,7 +131,7 @@ namespace XPool.UI.Popups
 
         /// <summary>
         /// Spawns a row under _parent with worldPositionStays false so it keeps its local layout,
-        /// passes it the label, range and callback, and records it so Revert can reset it.
+        /// passes it the label, range and callback (then a save), and records it so Revert can reset it.
         /// </summary>
         private SettingsAdjusterItem CreateItem(
             string name,
@@ -141,7 +141,7 @@ namespace XPool.UI.Popups
             Action<float> onItemValueChanged)
         {
             var item = Instantiate(_prefab, _parent, false);
-            item.Initialize(name, startValue, minValue, maxValue, onItemValueChanged);
+            item.Initialize(name, startValue, minValue, maxValue, value => { onItemValueChanged(value); SaveData(); });
             _items.Add(item);
             return item;
         }

@@ -1,7 +1,7 @@
 /*
  * The parts of a ball that the systems reach: its rendered mesh (turned as the ball rolls) and its
  * transform. A pocketed ball stays on its entity but leaves the play: its collider, body and mesh are
- * switched off; a foul brings it back at a recorded position.
+ * switched off; a foul brings it back, resting on the cloth, at a recorded position.
  */
 using UnityEngine;
 
@@ -33,6 +33,7 @@ namespace XPool.Table.ECS.Components
             body.velocity = Vector3.zero;
             body.angularVelocity = Vector3.zero;
             body.isKinematic = !isInteractable;
+            body.constraints = RigidbodyConstraints.FreezePositionY;
             _rendererTransform.gameObject.SetActive(isInteractable);
         }
     }

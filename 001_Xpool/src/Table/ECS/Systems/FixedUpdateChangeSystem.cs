@@ -31,7 +31,7 @@ namespace XPool.Table.ECS.Systems
             PostUpdateCommands.CreateEntity();
             PostUpdateCommands.AddComponent(new FixedUpdateChange
             {
-                ChangeDateTimeInTicks = DateTime.Now.Ticks, 
+                ChangeDateTimeInTicks = TimeSpan.FromSeconds(Time.realtimeSinceStartup).Ticks, 
                 ChangeDurationInSec = FirstShotDuration, 
                 ValueToReturn = _defaultDeltaTime
             });
@@ -44,7 +44,7 @@ namespace XPool.Table.ECS.Systems
             for (int i = 0; i < _changeData.Length; i++)
             {
                 FixedUpdateChange change = _changeData.FixedUpdateChange[i];
-                TimeSpan datetimeSpan = TimeSpan.FromTicks(DateTime.Now.Ticks - change.ChangeDateTimeInTicks);
+                TimeSpan datetimeSpan = TimeSpan.FromSeconds(Time.realtimeSinceStartup) - TimeSpan.FromTicks(change.ChangeDateTimeInTicks);
                 if (datetimeSpan.TotalSeconds > change.ChangeDurationInSec)
                 {
                     Time.fixedDeltaTime = change.ValueToReturn;

@@ -44,6 +44,11 @@ namespace XPool.Table.ECS.Systems
             
         }
         
+        protected override void OnDestroyManager()
+        {
+            EntityManager.DestroyEntity(_tutorialEntity);
+        }
+
         protected override void OnCueingStart()
         {
             AddComponent(_tutorialEntity, new CueTutorial());

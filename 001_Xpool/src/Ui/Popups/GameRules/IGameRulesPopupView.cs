@@ -3,7 +3,6 @@ using UnityEngine;
 using XPool.GameData.StaticData.GameRules;
 using XPool.UI;
 using XPool.UI.Popups;
-using XPool.Inputs;
 
 namespace XPool.UI.Popups.GameRules
 {
