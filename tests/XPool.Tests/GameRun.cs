@@ -18,6 +18,8 @@ namespace XPool.Tests
 
         /// <summary>Time enough for the start: scene 0, the config attempt, the loader.</summary>
         public const string Boot = "wait 5";
+        public const string Consent = "wait ProjectContext/GdprPopupView/_acceptButton";
+        public const string InLobby = "wait ProjectContext/LobbyScreen/PlayButtonView/_playButton";
         private static readonly object ServerLock = new object();
         private static Process _server;
 
@@ -105,6 +107,8 @@ namespace XPool.Tests
                     process.Kill();
                 }
 
+                Directory.CreateDirectory(DataPath);
+                System.IO.File.AppendAllText(Path.Combine(DataPath, "output.log"), output.Result + error.Result);
                 return output.Result + error.Result;
             }
         }

@@ -10,7 +10,7 @@ namespace XPool.Tests
         [Fact]
         public void TheLobbyShowsBalanceEnergyAvatarAndTheMap()
         {
-            var output = new GameRun().WithProfile(balance: 1234, lastCompletedLevel: 1, energy: 4).Play(GameRun.Boot, "show");
+            var output = new GameRun().WithProfile(balance: 1234, lastCompletedLevel: 1, energy: 4).Play(GameRun.InLobby, "show");
 
             Assert.Contains(Lobby + "BalanceTopView/_balanceLabel: \"1,234\"", output);
             Assert.Contains(Lobby + "EnergyView/_energyValueText: \"4/5\"", output);
@@ -25,7 +25,7 @@ namespace XPool.Tests
         [Fact]
         public void PlayOpensTheLevelObjectivesAndCloseStaysInTheLobby()
         {
-            var output = new GameRun().WithProfile(lastCompletedLevel: 1).Play(GameRun.Boot, Play, "wait 1", "show",
+            var output = new GameRun().WithProfile(lastCompletedLevel: 1).Play(GameRun.InLobby, Play, "wait 1", "show",
                 "click ProjectContext/LevelEnterPopupView/CloseButton", "wait 1", "show");
 
             Assert.Contains("LevelEnterPopupView/_titleText: \"2\"", output);
@@ -38,7 +38,7 @@ namespace XPool.Tests
         [Fact]
         public void AcceptingTheLevelLeavesTheLobbyForTheTable()
         {
-            var output = new GameRun().WithProfile().Play(GameRun.Boot, Play, "wait 1", "click ProjectContext/LevelEnterPopupView/AcceptButton", "wait 2");
+            var output = new GameRun().WithProfile().Play(GameRun.InLobby, Play, "wait 1", "click ProjectContext/LevelEnterPopupView/AcceptButton", "wait 2");
 
             var lobbyStopped = output.IndexOf("[TRACE] LobbyController: Stop");
             Assert.True(lobbyStopped > 0, output);
@@ -50,9 +50,9 @@ namespace XPool.Tests
         {
             const string refill = "click ProjectContext/OutOfEnergyPopupView/_refillButton";
             var poor = new GameRun().WithProfile(balance: 500, energy: 0);
-            var poorOutput = poor.Play(GameRun.Boot, Play, "wait 1", "show", refill, "wait 1", "show");
+            var poorOutput = poor.Play(GameRun.InLobby, Play, "wait 1", "show", refill, "wait 1", "show");
             var rich = new GameRun().WithProfile(balance: 2000, energy: 0);
-            var richOutput = rich.Play(GameRun.Boot, Play, "wait 1", refill, "wait 1", "show");
+            var richOutput = rich.Play(GameRun.InLobby, Play, "wait 1", refill, "wait 1", "show");
 
             Assert.Contains("OutOfEnergyPopupView/_refillText: \"1000\"", poorOutput);
             Assert.DoesNotContain("LevelEnterPopupView", poorOutput);
@@ -67,7 +67,7 @@ namespace XPool.Tests
         {
             const string claim = "click " + Lobby + "HarvestBarView/_claimButton";
             var run = new GameRun().WithProfile();
-            var output = run.Play(GameRun.Boot, claim, "wait 1", claim, "wait 1", "show");
+            var output = run.Play(GameRun.InLobby, claim, "wait 1", claim, "wait 1", "show");
 
             Assert.Contains(Lobby + "BalanceTopView/_balanceLabel: \"625\"", output);
             Assert.Contains("\"Balance\": 625", run.File("PlayerProfileData.json"));

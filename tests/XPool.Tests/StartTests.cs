@@ -22,7 +22,7 @@ namespace XPool.Tests
         public void WithoutTheConfigServerTheBuiltInDataIsUsed()
         {
             var run = new GameRun();
-            var output = run.Play(GameRun.Boot, "show");
+            var output = run.Play(GameRun.Consent, "show");
 
             Assert.Contains("Cant fetch a remote config http://127.0.0.1:9/", output);
             Assert.Contains("_value: \"builtin-1\"", output);
@@ -33,9 +33,9 @@ namespace XPool.Tests
         public void TheDevConfigOffersTheDataListAndLoadsTheChoice()
         {
             var run = new GameRun().WithConfigServer();
-            var output = run.Play(GameRun.Boot, "show",
+            var output = run.Play("wait SelectConfigPopup(Clone)/_selectButton", "show",
                                   "click SelectConfigPopup(Clone)/_content/_preloginItemPrefab(Clone)/_checkbox",
-                                  "click SelectConfigPopup(Clone)/_selectButton", "wait 2", "show");
+                                  "click SelectConfigPopup(Clone)/_selectButton", GameRun.Consent, "show");
 
             Assert.Contains("_preloginItemPrefab(Clone)/_text: \"Remote v2\"", output);
             Assert.Contains("_preloginItemPrefab(Clone)/_text: \"Missing file\"", output);
@@ -47,7 +47,7 @@ namespace XPool.Tests
         [Fact]
         public void TheLoaderFillsItsBarThenUnloadsItsScene()
         {
-            var output = new GameRun().Play("wait 1.1", "show", GameRun.Boot, "show");
+            var output = new GameRun().Play("wait 1.1", "show", GameRun.Consent, "show");
 
             Assert.Contains("LoaderScreen/_progressSlider [slider 0.10]", output);
             Assert.Matches(@"Loading takes \d+", output);
@@ -58,7 +58,7 @@ namespace XPool.Tests
         public void TheConsentLinksOpenAndAcceptingStoresItAndStartsAnalytics()
         {
             var run = new GameRun();
-            var output = run.Play(GameRun.Boot, "show", "click ProjectContext/GdprPopupView/_bodyText#privacy", Accept, "wait 1", "show");
+            var output = run.Play(GameRun.Consent, "show", "click ProjectContext/GdprPopupView/_bodyText#privacy", Accept, "wait 1", "show");
 
             Assert.Contains("GdprPopupView/_acceptButton [button]", output);
             Assert.Contains("OpenURL: https://www.gamestudio.example/privacy-policy/", output);
@@ -73,7 +73,7 @@ namespace XPool.Tests
         public void TheAvatarScreenCyclesAvatarsAndStoresTheChoice()
         {
             var run = new GameRun();
-            var output = run.Play(GameRun.Boot, Accept, "wait 1", "click ProjectContext/ChooseAvatarScreen/_prevButton", "show",
+            var output = run.Play(GameRun.Consent, Accept, "wait 1", "click ProjectContext/ChooseAvatarScreen/_prevButton", "show",
                                   "click ProjectContext/ChooseAvatarScreen/_chooseButton", "wait 1", "show");
 
             Assert.Contains("ChooseAvatarScreen/_avatarImage [image avatar_3]", output);
@@ -86,11 +86,11 @@ namespace XPool.Tests
         public void ASecondStartKeepsTheProfileAndSkipsTheFirstRunScreens()
         {
             var run = new GameRun();
-            run.Play(GameRun.Boot, Accept, "wait 1", "click ProjectContext/ChooseAvatarScreen/_chooseButton", "wait 1");
+            run.Play(GameRun.Consent, Accept, "wait 1", "click ProjectContext/ChooseAvatarScreen/_chooseButton", "wait 1");
             var profile = run.File("PlayerProfileData.json");
             File.WriteAllText(Path.Combine(run.DataPath, "EnergyData.json"), "{\"Energy\": 3, \"LastChangedTime\": \"" + System.DateTime.Now.ToString("o") + "\"}");
 
-            var output = run.Play(GameRun.Boot, "show");
+            var output = run.Play(GameRun.InLobby, "show");
 
             Assert.DoesNotContain("GdprPopupView", output);
             Assert.DoesNotContain("ChooseAvatarScreen", output);

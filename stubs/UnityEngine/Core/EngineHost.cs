@@ -150,27 +150,20 @@ namespace UnityEngine
             Behaviours.RemoveAll(b => b._destroyed);
         }
 
+        public static void Wait(float seconds) => RunUntil(() => false, seconds);
+
         // Frames keep pace with the wall clock here, so work that waits on real time (downloads,
         // Task.Delay) finishes within the game time waited.
-        public static void Wait(float seconds)
-        {
-            double start = Time._unscaledTime, until = start + seconds - 1e-9;
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (Time._unscaledTime < until && !Quit)
-            {
-                Frame();
-                var ahead = Time._unscaledTime - start - clock.Elapsed.TotalSeconds;
-                if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
-            }
-        }
-
         public static bool RunUntil(Func<bool> condition, float maxSeconds)
         {
-            double until = Time._unscaledTime + maxSeconds - 1e-9;
+            double start = Time._unscaledTime, until = start + maxSeconds - 1e-9;
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             while (!condition())
             {
                 if (Quit || Time._unscaledTime >= until) return false;
                 Frame();
+                var ahead = Time._unscaledTime - start - clock.Elapsed.TotalSeconds;
+                if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
             return true;
         }

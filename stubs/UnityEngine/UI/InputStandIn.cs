@@ -37,13 +37,14 @@ namespace UnityEngine
     }
 
     // Commands: click PATH[#linkId], down PATH, up PATH, drag PATH DX DY, slide PATH VALUE, toggle PATH,
-    // wait SECONDS, focus on|off, show, quit. PATH is the object's names from its root, joined with '/'.
+    // wait SECONDS, wait PATH (until it is shown, 30 s at most), focus on|off, show, quit. PATH is the object's names from its root, joined with '/'.
     // EngineHost.Run runs one frame after each command; drag and slide run their own frames in between.
     // Events go, like the engine's, to the nearest object from PATH up its parents with a handler of that kind;
     // the pointer is at the object's position.
     public static partial class InputStandIn
     {
         private const int DragSteps = 4;
+        private const float WaitForLimit = 30f;
 
         public static bool Execute(string line, TextWriter output)
         {
@@ -58,7 +59,13 @@ namespace UnityEngine
                 {
                     case "quit": return false;
                     case "show": ScreenStandIn.Show(output); break;
-                    case "wait": EngineHost.Wait(Number(rest)); break;
+                    case "wait" when float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds):
+                        EngineHost.Wait(seconds);
+                        break;
+                    case "wait":
+                        if (!EngineHost.RunUntil(() => Find(rest, TextWriter.Null) != null, WaitForLimit))
+                            output.WriteLine("not shown " + rest);
+                        break;
                     case "focus": EngineHost.SetFocus(rest == "on"); break;
                     case "click": Click(rest, output); break;
                     case "down": Pointer(rest, output, true); break;
