@@ -12,6 +12,7 @@ namespace XPool.Host
         public static int Main(string[] args)
         {
             GameScenes.Register();
+            Time.fixedDeltaTime = 0.01f; // the project's Fixed Timestep setting
             EngineHost.Boot();
             EngineHost.Run(Console.In, Console.Out);
             return 0;

@@ -20,6 +20,14 @@ namespace XPool.Tests
         public const string Boot = "wait 5";
         public const string Consent = "wait ProjectContext/GdprPopupView/_acceptButton";
         public const string InLobby = "wait ProjectContext/LobbyScreen/PlayButtonView/_playButton";
+        public const string Shoot = "slide ProjectContext/TableScreen/_powerView 0.8";
+
+        /// <summary>From the start to the table of the current level.</summary>
+        public static readonly string[] ToTable =
+        {
+            InLobby, "click ProjectContext/LobbyScreen/PlayButtonView/_playButton", "wait 1",
+            "click ProjectContext/LevelEnterPopupView/AcceptButton", "wait ProjectContext/TableScreen/_powerView", "wait 1"
+        };
         private static readonly object ServerLock = new object();
         private static Process _server;
 
@@ -47,12 +55,12 @@ namespace XPool.Tests
         public string File(string name) => System.IO.File.ReadAllText(Path.Combine(DataPath, name));
 
         /// <summary>Stores a profile that has passed the first-run screens, and the energy it has.</summary>
-        public GameRun WithProfile(uint balance = 500, uint lastCompletedLevel = 0, uint energy = 5)
+        public GameRun WithProfile(uint balance = 500, uint lastCompletedLevel = 0, uint energy = 5, string tutorials = "[1]")
         {
             Directory.CreateDirectory(DataPath);
             System.IO.File.WriteAllText(Path.Combine(DataPath, "PlayerProfileData.json"),
                 "{\"Id\": \"test-player\", \"Balance\": " + balance + ", \"LastCompletedLevelId\": " + lastCompletedLevel +
-                ", \"PlayerAvatarId\": \"avatar_2\", \"IsGdprAccepted\": true}");
+                ", \"PlayerAvatarId\": \"avatar_2\", \"IsGdprAccepted\": true, \"CompletedTutorialScenes\": " + tutorials + "}");
             System.IO.File.WriteAllText(Path.Combine(DataPath, "EnergyData.json"),
                 "{\"Energy\": " + energy + ", \"LastChangedTime\": \"" + DateTime.Now.ToString("o") + "\"}");
             return this;
@@ -83,7 +91,7 @@ namespace XPool.Tests
         }
 
         /// <summary>Starts the game, types the commands (one a line), and returns all it printed.</summary>
-        public string Play(params string[] commands)
+        public string Play(params object[] commands)
         {
             var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "XPool.Host.dll"))
             {
@@ -100,7 +108,12 @@ namespace XPool.Tests
             {
                 var error = process.StandardError.ReadToEndAsync();
                 var output = process.StandardOutput.ReadToEndAsync();
-                process.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+                foreach (var command in commands)
+                {
+                    process.StandardInput.Write(command is string[] lines ? string.Join("\n", lines) + "\n" : command + "\n");
+                }
+
+                process.StandardInput.Write("quit\n");
                 process.StandardInput.Close();
                 if (!process.WaitForExit(120000))
                 {

@@ -12,6 +12,7 @@ using XPool.Lobby.UI.DistrictsMap;
 using XPool.Lobby.UI.Energy;
 using XPool.Services;
 using XPool.Services.ObjectiveItem;
+using XPool.Tutorial;
 using XPool.UI.Popups;
 using Zenject;
 
@@ -41,6 +42,7 @@ namespace XPool.Installers
             BindLobbyView<PlayButtonView>(true);
             BindView<LevelEnterPopupView>();
             BindView<OutOfEnergyPopupView>();
+            BindView<TutorialShadedArea>();
         }
 
         private void BindLobbyView<TView>(bool isShown) where TView : MonoBehaviour

@@ -39,12 +39,15 @@ namespace XPool.Installers
             BindTableView<DragArea>();
             BindTableView<ShotCountView>();
             BindTableView<TimerView>();
-            BindTableView<ComboView>();
+            BindTableView<ComboView>(view => view.Dispose()); // its banners stood hidden in the scene
             BindTableView<ObjectivePanel>();
             BindTableView<HitPointSelector>();
             BindTableView<AvatarButtonView>();
             BindSettingButton("TableSettingsButton", () => Container.Resolve<TableScreen>().transform, true);
             BindView<TableSettingsView>();
+            System.Func<Component> tableSettings = () => Container.Resolve<TableSettingsView>();
+            BindInPrefab<SettingToggleView>("SoundsSetting", tableSettings, "Sound");
+            BindInPrefab<SettingToggleView>("MusicSetting", tableSettings, "Music");
             BindSettingButton("ExitSetting", () => Container.Resolve<TableSettingsView>().transform, true);
             BindSettingButton("LevelDebugSetting", () => Container.Resolve<TableSettingsView>().transform, false);
             BindView<TableTutorialUI>();
@@ -63,13 +66,14 @@ namespace XPool.Installers
             BindView<PhysicsSettingsView>();
         }
 
-        private void BindTableView<TView>() where TView : MonoBehaviour
+        private void BindTableView<TView>(System.Action<TView> asInScene = null) where TView : MonoBehaviour
         {
             Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ =>
             {
                 var view = NewView<TView>();
                 view.transform.SetParent(Container.Resolve<TableScreen>().transform, false);
                 view.gameObject.SetActive(true);
+                asInScene?.Invoke(view);
                 return view;
             }).AsSingle();
         }

@@ -2,8 +2,9 @@
  * The lobby: shows the lobby screen with the balance bar and starts the Play button, the districts
  * map (animated to the new progress after a win), the avatar, the energy counter, the harvest bar
  * and the boss card, with the lobby music. Once the map has animated, Play is enabled again. The
- * lobby completes when Play does, to leave for the table; on stop its views are hidden and the
- * music is paused, to be resumed on the next visit.
+ * harvesting tutorial shows when the harvest bar asks for it. The lobby completes when Play does,
+ * to leave for the table; on stop its views are hidden and the music is paused, to be resumed on
+ * the next visit.
  */
 using System.Threading.Tasks;
 using Infra.Controllers.Core;
@@ -88,6 +89,12 @@ namespace XPool.Lobby
                 // HandleEvent is protected, so the event reaches Play from a child started under it.
                 _ = _playController.CreateAndAddController<EventRelay, bool>(
                     new PlayButtonStateEvent(progressBarAnimationEvent.IsAnimationCompleted));
+                return true;
+            }
+
+            if (e is ShowHarvestTutorialEvent)
+            {
+                _ = this.CreateAndAddController<HarvestTutorialController, ControllerResultBase>();
                 return true;
             }
 

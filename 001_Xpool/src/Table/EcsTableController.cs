@@ -54,6 +54,7 @@ namespace XPool.Table
         private readonly IPocketHighlighter _pocketHighlighter;
         private readonly IBossPhrasePopup _bossPhrasePopup;
         private readonly ITableTutorialUI _tableTutorialUi;
+        private readonly IPointerView _pointerView;
         private readonly ITableScreen _tableScreen;
         private readonly IInputSwitch _inputSwitch;
         private readonly IHitPoint _hitPoint;
@@ -70,7 +71,7 @@ namespace XPool.Table
             IGameStaticDataProvider gameStaticDataProvider, ISimplifiedAnalytic simplifiedAnalytic, IBalance balance,
             IEconomyService economyService, ISoundsManager soundsManager, IShotCountView shotCountView,
             ITimerView timerView, IPocketHighlighter pocketHighlighter, IBossPhrasePopup bossPhrasePopup,
-            ITableTutorialUI tableTutorialUi, ITableScreen tableScreen, IInputSwitch inputSwitch, IHitPoint hitPoint,
+            ITableTutorialUI tableTutorialUi, IPointerView pointerView, ITableScreen tableScreen, IInputSwitch inputSwitch, IHitPoint hitPoint,
             HitSettings hitSettings, InputSettings inputSettings, GuidelineSettings guidelineSettings,
             BallSettings ballSettings, PhysicMaterialsSettings physicMaterials, ControllerFactory controllerFactory)
             : base(controllerFactory)
@@ -87,6 +88,7 @@ namespace XPool.Table
             _pocketHighlighter = pocketHighlighter;
             _bossPhrasePopup = bossPhrasePopup;
             _tableTutorialUi = tableTutorialUi;
+            _pointerView = pointerView;
             _tableScreen = tableScreen;
             _inputSwitch = inputSwitch;
             _hitPoint = hitPoint;
@@ -112,13 +114,13 @@ namespace XPool.Table
             var trickComplete = new TrickCompleteHandler(CompleteLevel,
                 rule => DispatchBubblingEvent(new CloseTableEvent(GameResult.Lose, rule)));
             var targetPockets = CreateTargetPocketHandler(level);
-            StartTimer(level.GetRuleData<SinkAllBallsInSec>());
+            StartTimer(level.GetRuleData<SinkAllBallsInSec>(), trickComplete);
             var bossPhrase = _handlers.Register(new BossPhraseHandler(_bossPhrasePopup,
                 _gameStaticDataProvider.Current.RulesAsset, level.BossPhrase));
             var additionalShots = _handlers.Register(new AdditionalShotsHandler(level.CanBuyAdditionalShots,
                 AskToBuyShots, _balance, _economyService, _simplifiedAnalytic));
             var tutorial = _tableData.IsTutorialScene
-                ? _handlers.Register(new TutorialHandler(_tableTutorialUi, _tableScreen.PowerView, _inputSettings))
+                ? _handlers.Register(new TutorialHandler(_tableTutorialUi, _pointerView, _tableScreen.PowerView, _inputSettings))
                 : null;
 
             CreateAndStart<ObjectivePanelController>(level);
@@ -249,8 +251,8 @@ namespace XPool.Table
             return randomHandler;
         }
 
-        // The level's timer counts down from the rule's seconds and fails the level at zero.
-        private void StartTimer(SinkAllBallsInSec rule)
+        // The level's timer counts down from the rule's seconds while the level runs and fails it at zero.
+        private void StartTimer(SinkAllBallsInSec rule, TrickCompleteHandler trickComplete)
         {
             _timerView.SetActive(rule != null);
             if (rule == null)
@@ -262,6 +264,12 @@ namespace XPool.Table
             _clock = new UnitySystemClock(TimerUpdatesPerSecond);
             _clock.OnUpdated += elapsed =>
             {
+                if (trickComplete.IsCompleted)
+                {
+                    _clock.Release();
+                    return;
+                }
+
                 var left = Math.Max(0f, timer.GetInitValue() - (float) elapsed.TotalSeconds);
                 timer.Set(left);
                 if (left <= 0f)
@@ -315,6 +323,11 @@ namespace XPool.Table
             else if (data.BallType == BallType.RegularOptional)
             {
                 ball.AddComponent<OptionalBallComponentWrapper>();
+            }
+
+            if (data.Id == _tableData.LevelData.GetRuleData<AvoidHittingTheBall>()?.BallId)
+            {
+                ball.AddComponent<BombBallComponentWrapper>(); // the ball not to touch: touching it is a foul
             }
 
             ball.SetActive(true);

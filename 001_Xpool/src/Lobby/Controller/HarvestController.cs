@@ -1,7 +1,8 @@
 /*
  * The lobby's harvest bar: once every Constants.HarvestRefillTime after the last collection the
  * current district's harvest reward can be collected into the balance; until then the bar counts
- * the time left down, every second.
+ * the time left down, every second. Once the table tutorial is done, the first time the harvest can be
+ * collected the lobby is asked to show the harvesting tutorial.
  */
 using System;
 using Infra.Controllers.Core;
@@ -21,6 +22,7 @@ namespace XPool.Lobby.Controller
         private readonly IEconomyService _economyService;
         private readonly ISimplifiedAnalytic _simplifiedAnalytic;
         private UnitySystemClock _clock;
+        private bool _isTutorialAsked;
 
         public HarvestController(IHarvestBarView harvestBarView, PlayerProfile playerProfile, IEconomyService economyService,
                                  ISimplifiedAnalytic simplifiedAnalytic, ControllerFactory controllerFactory)
@@ -67,6 +69,13 @@ namespace XPool.Lobby.Controller
             _harvestBarView.IsAvailable = timeLeft <= TimeSpan.Zero;
             _harvestBarView.TimeLeft = timeLeft > TimeSpan.Zero ? timeLeft : TimeSpan.Zero;
             _harvestBarView.CoinsAmount = _economyService.GetHarvestReward();
+            if (timeLeft <= TimeSpan.Zero && !_isTutorialAsked &&
+                _playerProfile.IsTutorialSceneCompleted(TutorialScene.TableControls) &&
+                !_playerProfile.IsTutorialSceneCompleted(TutorialScene.Harvesting))
+            {
+                _isTutorialAsked = true;
+                DispatchBubblingEvent(new ShowHarvestTutorialEvent());
+            }
         }
 
         private void OnCollect()

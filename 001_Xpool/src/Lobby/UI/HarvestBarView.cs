@@ -50,6 +50,8 @@ namespace XPool.Lobby.UI
             }
         }
 
+        public Vector3 TutorialHandPivot => _claimButton.transform.position;
+
         public void SetActive(bool isActive)
         {
             gameObject.SetActive(isActive);

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace XPool.Lobby.UI
 {
@@ -9,6 +10,7 @@ namespace XPool.Lobby.UI
         bool IsAvailable { set; }
         long CoinsAmount { set; }
         TimeSpan TimeLeft { set; }
+        Vector3 TutorialHandPivot { get; }
 
         void SetActive(bool isActive);
     }

@@ -19,7 +19,7 @@ namespace XPool.Table.Controller
         protected override async void OnStart()
         {
              await this.CreateAndAddController<XPool.UI.Popups.BossDialogPopupController, ControllerResultBase>(_bossDialogParametersFactory.Create(
-                    _playerProfile.CurrentDistrict.Id - 1,
+                    _playerProfile.CurrentDistrict.Id,
                     XPool.UI.Popups.Settings.BossDialogType.HarvestingTutorial, XPool.UI.Popups.BossType.Idle));
             Complete(new ControllerResultBase(this));
         }

@@ -60,6 +60,7 @@ namespace XPool.Table.Tutorial {
                     gameObjectEntity.enabled = true;
                 }
                 CreateEcsSystems();
+                Logger.Debug($"Ball {firstBallId} blinks: it is the first of the order");
             }
         }
 

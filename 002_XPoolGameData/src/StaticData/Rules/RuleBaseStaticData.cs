@@ -25,8 +25,7 @@ namespace XPool.GameData.StaticData.Rules
         RandomBlockedPockets,
         CueBallSink,
         CueBallTrickFailSink,
-        ComboTrickShot,
-        BombBall
+        ComboTrickShot
     }
 
     [Serializable]

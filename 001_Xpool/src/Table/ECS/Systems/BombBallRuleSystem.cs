@@ -30,7 +30,7 @@ namespace XPool.Table.ECS.Systems
                 if (EntityManager.HasComponent<BombBall>(otherEntity))
                 {
                     PostUpdateCommands.CreateEntity();
-                    PostUpdateCommands.AddComponent(new BossPhraseEvent { FailedRuleType = RuleType.BombBall });
+                    PostUpdateCommands.AddComponent(new BossPhraseEvent { FailedRuleType = RuleType.AvoidHittingTheBall });
                     PostUpdateCommands.AddComponent(new EventLifetime());
 
                     PostUpdateCommands.CreateEntity(_foulArchetype);

@@ -1,0 +1,44 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace XPool.Tests
+{
+    public class TableTests
+    {
+        private const string Table = "ProjectContext/TableScreen/";
+
+        [Fact]
+        public void AStraightShotPocketsTheBallAndTheBallsComeToRest()
+        {
+            var output = new GameRun().WithProfile().Play(GameRun.ToTable, "show", GameRun.Shoot, "wait 6", "show");
+
+            Assert.Contains(Table + "ShotCountView/_text: \"5\"", output);
+            Assert.Contains("[CreateColission] CueBall with Ball1", output);
+            Assert.Contains("[CreateColission] Ball1 with Pocket4", output);
+            Assert.Contains(Table + "ShotCountView/_text: \"4\"", output);
+            Assert.Contains("Positive game finish reached!", output);
+        }
+
+        [Fact]
+        public void DraggingTurnsTheCueAwayFromTheBall()
+        {
+            var output = new GameRun().WithProfile().Play(GameRun.ToTable, "drag " + Table + "DragArea 0 300", "wait 1",
+                                                          GameRun.Shoot, "wait 6");
+
+            Assert.Contains("CreateInputEntity. delta: (0.0, 75.0) displacement (0.0, 300.0)", output);
+            Assert.Contains("[CreateColission] CueBall with Cushion", output);
+            Assert.DoesNotContain("CueBall with Ball1", output);
+        }
+
+        [Fact]
+        public void AfterTheBallsStopTheNextTurnAimsAtTheBallAndTakesTheNextShot()
+        {
+            var output = new GameRun().WithProfile().Play(GameRun.ToTable, "drag " + Table + "DragArea 0 300", "wait 1",
+                                                          GameRun.Shoot, "wait 8", GameRun.Shoot, "wait 8", "show");
+
+            Assert.Equal(2, Regex.Matches(output, "CreateReleaseEntity").Count);
+            Assert.Contains("[CreateColission] CueBall with Ball1", output);
+            Assert.Contains(Table + "ShotCountView/_text: \"3\"", output);
+        }
+    }
+}
