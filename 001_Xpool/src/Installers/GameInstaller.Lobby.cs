@@ -22,10 +22,10 @@ namespace XPool.Installers
     {
         partial void BindLobby()
         {
-            ScriptableObjectInstaller.InstallFromResource(nameof(Xpool.Installers.SoundsInstaller), typeof(Xpool.Installers.SoundsInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(ObjectiveItemsInstaller), typeof(ObjectiveItemsInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(DistrictsMapViewInstaller), typeof(DistrictsMapViewInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(LevelRewardItemsInstaller), typeof(LevelRewardItemsInstaller), Container);
+            InstallSettings<Xpool.Installers.SoundsInstaller>();
+            InstallSettings<ObjectiveItemsInstaller>();
+            InstallSettings<DistrictsMapViewInstaller>();
+            InstallSettings<LevelRewardItemsInstaller>();
 
             Container.BindInterfacesAndSelfTo<SoundsManager>().AsSingle();
             Container.Bind<MapDataProvider>().AsSingle();
@@ -33,27 +33,16 @@ namespace XPool.Installers
             Container.Bind<LevelRewardItemsFactory>().AsSingle();
 
             BindView<LobbyScreen>();
-            BindLobbyView<BalanceTopView>(false);
-            BindLobbyView<DistrictsMapView>(true);
-            BindLobbyView<PlayerAvatarView>(false);
-            BindLobbyView<EnergyView>(false);
-            BindLobbyView<HarvestBarView>(false);
-            BindLobbyView<BossView>(false);
-            BindLobbyView<PlayButtonView>(true);
+            BindViewOn<LobbyScreen, BalanceTopView>(false);
+            BindViewOn<LobbyScreen, DistrictsMapView>(true);
+            BindViewOn<LobbyScreen, PlayerAvatarView>(false);
+            BindViewOn<LobbyScreen, EnergyView>(false);
+            BindViewOn<LobbyScreen, HarvestBarView>(false);
+            BindViewOn<LobbyScreen, BossView>(false);
+            BindViewOn<LobbyScreen, PlayButtonView>(true);
             BindView<LevelEnterPopupView>();
             BindView<OutOfEnergyPopupView>();
             BindView<TutorialShadedArea>();
-        }
-
-        private void BindLobbyView<TView>(bool isShown) where TView : MonoBehaviour
-        {
-            Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ =>
-            {
-                var view = NewView<TView>();
-                view.transform.SetParent(Container.Resolve<LobbyScreen>().transform, false);
-                view.gameObject.SetActive(isShown);
-                return view;
-            }).AsSingle();
         }
     }
 }

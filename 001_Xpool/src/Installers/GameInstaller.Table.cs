@@ -22,11 +22,11 @@ namespace XPool.Installers
     {
         partial void BindTable()
         {
-            ScriptableObjectInstaller.InstallFromResource(nameof(HitSettingsInstaller), typeof(HitSettingsInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(InputSettingsInstaller), typeof(InputSettingsInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(GuidelineSettingsInstaller), typeof(GuidelineSettingsInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(BallSettingsInstaller), typeof(BallSettingsInstaller), Container);
-            ScriptableObjectInstaller.InstallFromResource(nameof(TableInstaller), typeof(TableInstaller), Container);
+            InstallSettings<HitSettingsInstaller>();
+            InstallSettings<InputSettingsInstaller>();
+            InstallSettings<GuidelineSettingsInstaller>();
+            InstallSettings<BallSettingsInstaller>();
+            InstallSettings<TableInstaller>();
 
             Container.Bind<ISystemHandlerManager>().To<SystemHandlerManager>().AsSingle();
             Container.BindInterfacesTo<InputSwitch>().AsSingle();
@@ -36,13 +36,13 @@ namespace XPool.Installers
             Container.Bind<PhysicMaterialsSettings>().FromMethod(_ => TableScene.Current.PhysicMaterials).AsSingle();
 
             BindView<TableScreen>();
-            BindTableView<DragArea>();
-            BindTableView<ShotCountView>();
-            BindTableView<TimerView>();
-            BindTableView<ComboView>(view => view.Dispose()); // its banners stood hidden in the scene
-            BindTableView<ObjectivePanel>();
-            BindTableView<HitPointSelector>();
-            BindTableView<AvatarButtonView>();
+            BindViewOn<TableScreen, DragArea>(true);
+            BindViewOn<TableScreen, ShotCountView>(true);
+            BindViewOn<TableScreen, TimerView>(true);
+            BindViewOn<TableScreen, ComboView>(true, view => view.Dispose()); // its banners stood hidden in the scene
+            BindViewOn<TableScreen, ObjectivePanel>(true);
+            BindViewOn<TableScreen, HitPointSelector>(true);
+            BindViewOn<TableScreen, AvatarButtonView>(true);
             BindSettingButton("TableSettingsButton", () => Container.Resolve<TableScreen>().transform, true);
             BindView<TableSettingsView>();
             System.Func<Component> tableSettings = () => Container.Resolve<TableSettingsView>();
@@ -64,18 +64,6 @@ namespace XPool.Installers
             }).AsSingle();
             BindView<LevelLosePopupView>();
             BindView<PhysicsSettingsView>();
-        }
-
-        private void BindTableView<TView>(System.Action<TView> asInScene = null) where TView : MonoBehaviour
-        {
-            Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ =>
-            {
-                var view = NewView<TView>();
-                view.transform.SetParent(Container.Resolve<TableScreen>().transform, false);
-                view.gameObject.SetActive(true);
-                asInScene?.Invoke(view);
-                return view;
-            }).AsSingle();
         }
 
         private void BindSettingButton(string id, System.Func<Transform> parent, bool isShown)

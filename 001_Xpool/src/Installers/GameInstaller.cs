@@ -25,18 +25,14 @@ namespace XPool.Installers
 {
     public partial class GameInstaller : MonoInstaller
     {
-        private static readonly Type[] SettingsInstallers =
-        {
-            typeof(GameStaticDataInstaller), typeof(InitialDataSettingsInstaller), typeof(EconomySettingsInstaller),
-            typeof(BossDialogSettingsInstaller), typeof(Xpool.Installers.AtlasesMapInstaller),
-        };
-
         public override void InstallBindings()
         {
-            foreach (var installer in SettingsInstallers)
-            {
-                ScriptableObjectInstaller.InstallFromResource(installer.Name, installer, Container);
-            }
+            InstallSettings<GameStaticDataInstaller>();
+            InstallSettings<InitialDataSettingsInstaller>();
+            InstallSettings<EconomySettingsInstaller>();
+            InstallSettings<BossDialogSettingsInstaller>();
+            InstallSettings<Xpool.Installers.AtlasesMapInstaller>();
+            InstallSettings<GameCode.Notification.Settings.LocalNotificationSettingsInstaller>();
 
             BindStartup();
             BindLobby();
@@ -99,10 +95,28 @@ namespace XPool.Installers
             BindView<BossDialogPopup>();
         }
 
+        /// <summary>Runs a settings installer whose asset is Resources/(installer name).json.</summary>
+        private void InstallSettings<TInstaller>() where TInstaller : ScriptableObjectInstaller =>
+            ScriptableObjectInstaller.InstallFromResource(typeof(TInstaller).Name, typeof(TInstaller), Container);
+
         /// <summary>Binds the view and all its interfaces to one instance, made hidden on first use.</summary>
         private void BindView<TView>() where TView : MonoBehaviour
         {
             Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ => NewView<TView>()).AsSingle();
+        }
+
+        /// <summary>Binds a view that stands on a screen's view: shown with it, or hidden until a controller shows it.</summary>
+        private void BindViewOn<TScreen, TView>(bool isShown, Action<TView> asInScene = null)
+            where TScreen : MonoBehaviour where TView : MonoBehaviour
+        {
+            Container.BindInterfacesAndSelfTo<TView>().FromMethod(_ =>
+            {
+                var view = NewView<TView>();
+                view.transform.SetParent(Container.Resolve<TScreen>().transform, false);
+                view.gameObject.SetActive(isShown);
+                asInScene?.Invoke(view);
+                return view;
+            }).AsSingle();
         }
 
         private TView NewView<TView>() where TView : MonoBehaviour

@@ -109,6 +109,7 @@ namespace UnityEngine
                 TMP_TextUtilities.PointedLink = link;
             }
             var e = Press(go);
+            EngineHost.Frame(); // a touch lasts at least a frame
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(e));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
             TMP_TextUtilities.PointedText = null;
