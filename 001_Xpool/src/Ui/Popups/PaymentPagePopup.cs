@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using XPool.Tutorials;
-using XPool.Tutorials.Highlighters.Manager;
 using XPool.GameData.Shop;
 
 namespace XPool.UI.Popups
