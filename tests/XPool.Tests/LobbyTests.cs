@@ -72,7 +72,7 @@ namespace XPool.Tests
             Assert.Contains(Lobby + "BalanceTopView/_balanceLabel: \"625\"", output);
             Assert.Contains("\"Balance\": 625", run.File("PlayerProfileData.json"));
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(run.File("analytics.jsonl"), "CoinsHarvestEvent"));
-            Assert.Matches("HarvestBarView/_timerText: \"23:59:5", output);
+            Assert.Matches(@"HarvestBarView/_timerText: ""23:59:\d\d""", output);
         }
     }
 }

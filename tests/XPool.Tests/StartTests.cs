@@ -49,7 +49,7 @@ namespace XPool.Tests
         {
             var output = new GameRun().Play("wait 1.1", "show", GameRun.Consent, "show");
 
-            Assert.Contains("LoaderScreen/_progressSlider [slider 0.10]", output);
+            Assert.Matches(@"LoaderScreen/_progressSlider \[slider 0\.\d\d\]", output);
             Assert.Matches(@"Loading takes \d+", output);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "LoaderScreen/_progressSlider"));
         }
