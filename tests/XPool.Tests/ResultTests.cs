@@ -118,6 +118,29 @@ namespace XPool.Tests
         }
 
         [Fact]
+        public void LeavingTheAppAfterAShotSpendsTheEnergyUntilItComesBack()
+        {
+            string[] exit = {"click ProjectContext/TableSettingsView/ExitSetting/_button", "wait 1", "click ProjectContext/ExitTablePopupView/_quitButton"};
+            var gone = AtLevel(0).Play(GameRun.ToTable, Miss, "focus off", "wait 1", OpenSettings, exit, GameRun.InLobby, "show");
+            var back = AtLevel(0).Play(GameRun.ToTable, Miss, "focus off", "wait 1", "focus on", "wait 1", OpenSettings, exit, GameRun.InLobby, "show");
+
+            Assert.Contains("LobbyScreen/EnergyView/_energyValueText: \"3/5\"", gone);
+            Assert.Contains("LobbyScreen/EnergyView/_energyValueText: \"4/5\"", back);
+        }
+
+        [Fact]
+        public void TheTableSettingsToggleSoundAndMusic()
+        {
+            var run = AtLevel(0);
+            var output = run.Play(GameRun.ToTable, OpenSettings, "toggle ProjectContext/TableSettingsView/Sound/_toggle",
+                                  "toggle ProjectContext/TableSettingsView/Music/_toggle", "show");
+
+            Assert.Contains("TableSettingsView/Sound/_toggle [toggle on]", output);
+            Assert.Equal("false", run.File("IsSfxEnabled.json"));
+            Assert.Equal("false", run.File("IsMusicEnabled.json"));
+        }
+
+        [Fact]
         public void ABossLevelStartsWithTheBossDialog()
         {
             var output = AtLevel(3).Play(GameRun.InLobby, "click ProjectContext/LobbyScreen/PlayButtonView/_playButton", "wait 1",
