@@ -8,7 +8,7 @@ namespace XPool.Tests
         private const string Play = "click " + Lobby + "PlayButtonView/_playButton";
 
         [Fact]
-        public void TheLobbyShowsBalanceEnergyAvatarAndTheMap()
+        public void TheLobbyShowsBalanceEnergyAvatarTheMapAndTheBoss()
         {
             var output = new GameRun().WithProfile(balance: 1234, lastCompletedLevel: 1, energy: 4).Play(GameRun.InLobby, "show");
 
@@ -20,6 +20,9 @@ namespace XPool.Tests
             Assert.Contains("content/Level 2 (Common: Current)/", output);
             Assert.Contains("content/Level 4 (Boss: Locked)/", output);
             Assert.Contains("District 'Harbor'/_clubView/_clubName: \"HARBOR\"", output);
+            Assert.Contains(Lobby + "BossView/_nameText: \"The Doorman\"", output);
+            Assert.Contains(Lobby + "BossView/Speech1: \"Nobody gets past me.\"", output);
+            Assert.Contains(Lobby + "BossView/_avatarImage [image district_1]", output);
         }
 
         [Fact]

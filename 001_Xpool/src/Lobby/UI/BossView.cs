@@ -38,10 +38,8 @@ namespace XPool.Lobby.UI
                 if (!string.IsNullOrEmpty(value))
                 {
                     string[] arrayPhrase = value.Split('#');
-                    for (int i = 0; i < _speechTexts.Length; i++)
-                    {
-                        _speechTexts[i].text = i < arrayPhrase.Length ? arrayPhrase[i] : string.Empty;
-                    }
+                    _speechTexts[0].text = arrayPhrase[0];
+                    _speechTexts[1].text = arrayPhrase[1];
                 }
             }
         }
