@@ -1,16 +1,13 @@
 /*
- * Formatting helpers for vectors and coin amounts.
+ * Formatting helpers for coin amounts.
  */
 using System.Globalization;
-using UnityEngine;
 
 namespace Xpool.Utils
 {
     public static class NumberExtensions
     {
         private static readonly string[] Suffixes = {"", "K", "M", "B", "T"};
-
-        public static Vector3 SetX(this Vector3 vector, float x) => new Vector3(x, vector.y, vector.z);
 
         /// <summary>1234567 -> "1,234,567".</summary>
         public static string ToCommaSeparatedString(this long value) => value.ToString("#,0", CultureInfo.InvariantCulture);

@@ -5,6 +5,7 @@ using XPool.Table.ECS.UpdateGroups;
 using UnityEngine;
 using UnityEngine.Jobs;
 using Unity.Mathematics;
+using Xpool.Utils;
 
 namespace XPool.Table.ECS.Systems
 {
