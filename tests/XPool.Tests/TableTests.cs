@@ -40,5 +40,16 @@ namespace XPool.Tests
             Assert.Contains("[CreateColission] CueBall with Ball1", output);
             Assert.Contains(Table + "ShotCountView/_text: \"3\"", output);
         }
+
+        [Fact]
+        public void AShotIntoTheLampBreaksItAndAFoulInTheSameShotBringsItBack()
+        {
+            var output = new GameRun().WithProfile(lastCompletedLevel: 7, tutorials: "[1,2]").Play(GameRun.ToTable,
+                "drag " + Table + "_dragWheel 0 -235", "wait 1", GameRun.Shoot, "wait 3");
+
+            Assert.Contains("SoundsManager: play BallHitLamp", output);
+            Assert.InRange(output.IndexOf("LampTableObject: Broken: its root is hidden"), 0,
+                           output.IndexOf("LampTableObject: Back: its root is shown"));
+        }
     }
 }

@@ -35,6 +35,8 @@ namespace XPool.Tests
             Assert.Contains("SinkOrderObjectiveTutorialController: Ball 1 blinks", first);
             Assert.DoesNotContain("blinks", second);
             Assert.Contains(Table + "ShotCountView/_text: \"8\"", second);
+            Assert.Contains("NextBallTargetView(Clone)/Image1 [image 1]", second);
+            Assert.Contains("NextBallTargetView(Clone)/Image3 [image 3]", second);
         }
 
         [Fact]

@@ -334,29 +334,25 @@ namespace XPool.Table
             return wrapper;
         }
 
-        // A table object (the lamp): a cushion-like obstacle that plays its object when a ball hits it and
-        // takes it back when the shot is a foul.
+        // A table object (the lamp, its prefab Resources/Table/<Id>): a cushion-like obstacle with its sound that
+        // plays its object when a ball hits it and takes it back when the shot is a foul.
         private void PlaceTableObject(TableObjectStaticData data)
         {
-            var tableObject = NewTableObject(data.Id, data.Position, _guidelineSettings.Wall);
+            var tableObject = NewTableObject(data.Id, data.Position, _guidelineSettings.Wall, Resources.Load<GameObject>("Table/" + data.Id));
             tableObject.transform.rotation = Quaternion.Euler(0f, data.Rotation, 0f);
             tableObject.transform.localScale = Vector3.one * (data.Scale > 0f ? data.Scale : 1f);
             tableObject.AddComponent<BoxCollider>().size = Vector3.one * _ballSettings.Size;
-            tableObject.AddComponent<InteractableTableObjectComponents>();
-            var lamp = tableObject.GetComponentInChildren<InteractableObjectProvider>(true).gameObject.AddComponent<LampTableObject>();
-            var lampRoot = lamp.transform.Cast<Transform>().First(child => child.name == "_root").gameObject;
-            lampRoot.AddComponent<MeshFilter>();
-            lampRoot.AddComponent<MeshCollider>().enabled = false;
             tableObject.AddComponent<InteractableTableObjectComponentsWrapper>();
             tableObject.AddComponent<TableObjectComponentWrapper>();
             tableObject.SetActive(true);
         }
 
         // Made inactive, so that its entity is made with every component once it is switched on.
-        private GameObject NewTableObject(string name, Vector3 position, LayerMask layer)
+        private GameObject NewTableObject(string name, Vector3 position, LayerMask layer, GameObject prefab = null)
         {
-            var go = new GameObject(name);
+            var go = prefab != null ? UnityEngine.Object.Instantiate(prefab) : new GameObject(name);
             go.SetActive(false);
+            go.name = name;
             go.layer = (int) Math.Log(layer.value, 2);
             go.transform.position = position;
             _placedObjects.Add(go);

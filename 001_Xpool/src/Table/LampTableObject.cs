@@ -1,10 +1,13 @@
 using System.Threading.Tasks;
 using UnityEngine;
+using XLog;
 
 namespace XPool.Table
 {
     public class LampTableObject : InteractableTableObject
     {
+        private static readonly XLog.Logger Logger = LogManager.Default.GetLogger(nameof(LampTableObject));
+
         [SerializeField]
         private Animator _animator;
 
@@ -23,6 +26,7 @@ namespace XPool.Table
         {
             _taskCompletionSource?.TrySetResult(false);
             _root.SetActive(true);
+            Logger.Debug("Back: its root is shown");
             _animator.SetBool(IsBrokingHash, false);
         }
 
@@ -55,6 +59,7 @@ namespace XPool.Table
                 if (await _taskCompletionSource.Task)
                 {
                     _root.SetActive(false);
+                    Logger.Debug("Broken: its root is hidden");
                 }
             }
         }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine asset and rendering/audio types (engine): ScriptableObject, TextAsset, Sprite,
 // Texture2D, SpriteAtlas (UnityEngine.U2D), Mesh, MeshFilter, Material, Renderer, MeshRenderer, Camera,
-// AudioClip, AudioSource, Animator, AnimationCurve/Keyframe. No drawing or sound: each keeps plain state.
+// AudioClip, AudioSource, Animator, AnimationCurve/Keyframe. No drawing or sound: each keeps plain state
+// (an Animator also sends the animation end events its data names).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,12 +124,25 @@ namespace UnityEngine
         public void Stop() { _offset = 0; _playing = false; }
     }
 
+    // Keeps its parameters. An animation's end event: setting a parameter true sends at once the message that the
+    // prefab data names for it (_endEvents) to the components of its GameObject, as the animation's event would.
     public partial class Animator : Behaviour
     {
+        [Serializable]
+        private sealed class EndEvent { public string Parameter; public string Message; }
+
+        [SerializeField] private List<EndEvent> _endEvents = new List<EndEvent>();
         private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
 
         public static int StringToHash(string name) => name.Aggregate(17, (h, c) => unchecked(h * 31 + c));
-        public void SetBool(int id, bool value) => _bools[id] = value;
+
+        public void SetBool(int id, bool value)
+        {
+            _bools[id] = value;
+            if (value && isActiveAndEnabled)
+                foreach (var e in _endEvents)
+                    if (StringToHash(e.Parameter) == id) MonoBehaviourMessages.Send(gameObject, e.Message, null);
+        }
     }
 
     public partial struct Keyframe
