@@ -20,6 +20,19 @@ namespace XPool.Tests
         }
 
         [Fact]
+        public void SpinFromTheHitPointFollowsThroughOrDrawsBack()
+        {
+            // HitSystem spins the cue ball about the shot's left: the handle down gives top spin, up back spin.
+            var output = new GameRun().WithProfile().Play(GameRun.ToTable, "drag " + Table + "HitPointSelector 0 -300", "wait 1",
+                                                          GameRun.Shoot, "wait 8", "drag " + Table + "HitPointSelector 0 300",
+                                                          "wait 1", GameRun.Shoot, "wait 6");
+
+            Assert.Equal(1, Regex.Matches(output, "CueBall with Pocket4").Count); // follows Ball1 in: a foul
+            Assert.Contains("Undo shot because of foul.", output);
+            Assert.Contains("Positive game finish reached!", output); // drawn back, Ball1 sinks alone
+        }
+
+        [Fact]
         public void DraggingTurnsTheCueAwayFromTheBall()
         {
             var output = new GameRun().WithProfile().Play(GameRun.ToTable, "drag " + Table + "DragArea 0 300", "wait 1",

@@ -30,6 +30,10 @@ namespace UnityEngine
                 return members;
             }
 
+            // A Transform lists its children, but its data is its fields (RectTransform's sizeDelta...).
+            protected override JsonContract CreateContract(Type objectType) =>
+                typeof(Transform).IsAssignableFrom(objectType) ? CreateObjectContract(objectType) : base.CreateContract(objectType);
+
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var property = base.CreateProperty(member, memberSerialization);

@@ -5,6 +5,7 @@
 // OnCollisionEnter(Collision) to both objects when a contact starts, OnTriggerEnter(Collider) when a collider starts
 // to overlap a trigger. A pair needs a rigidbody on one side; only spheres touch other shapes (box-box never).
 // Queries filter by layer mask; SphereCast skips colliders the sphere already overlaps at its start, as Unity does.
+// Moving a ball on the cloth, its spin turns into roll (see Rigidbody).
 using System;
 using System.Collections.Generic;
 

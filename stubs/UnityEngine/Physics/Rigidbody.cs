@@ -1,7 +1,10 @@
 // Stand-in for UnityEngine.Rigidbody, ForceMode and RigidbodyConstraints (engine physics): a body that Physics'
 // fixed step moves. Added forces are applied at the next step (Force/Acceleration over the step, Impulse/
 // VelocityChange at once); gravity applies when useGravity; drag scales velocity by (1 - drag * dt); frozen axes
-// keep their velocity and position.
+// keep their velocity and position. A ball on the cloth (a sphere that gravity holds at a frozen height) rolls:
+// its velocity counts as rolling and angularVelocity is the spin on top of that; each step the friction of its
+// material (dynamicFriction * g) turns the slip of its lowest point under that spin into roll, so top spin
+// pushes it on and back spin draws it back, while a ball without spin keeps its path.
 using System;
 
 namespace UnityEngine
@@ -52,9 +55,26 @@ namespace UnityEngine
             if (isKinematic) return;
             velocity = Freeze(v * Math.Max(0, 1 - drag * dt), 1);
             angularVelocity = Freeze(w * Math.Max(0, 1 - AngularDrag * dt), 4);
+            Roll(dt);
             transform.position += velocity * dt;
             float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
             if (angle > 0) transform.rotation = Quaternion.AngleAxis(angle, angularVelocity.normalized) * transform.rotation;
+        }
+
+        // The slip turns into roll at most by the friction over the step, and then no further than rolling (2/7 of
+        // the slip for a solid sphere).
+        private void Roll(float dt)
+        {
+            var sphere = GetComponent<SphereCollider>();
+            if (sphere == null || !useGravity || (constraints & RigidbodyConstraints.FreezePositionY) == 0) return;
+            float r = sphere.WorldRadius;
+            Vector3 slip = Vector3.Cross(angularVelocity, Vector3.down * r);
+            float s = slip.magnitude;
+            if (s <= 0 || r <= 0) return;
+            float friction = sphere.sharedMaterial != null ? sphere.sharedMaterial.dynamicFriction : 0.6f;
+            Vector3 dv = slip * (-Math.Min(friction * -Physics.Gravity.y * dt, s * 2 / 7) / s);
+            velocity += dv;
+            angularVelocity -= Vector3.Cross(Vector3.up, dv) * (3.5f / r);
         }
 
         // Zeroes the frozen axes of a linear (shift 1) or angular (shift 4) vector.
