@@ -67,15 +67,21 @@ namespace XPool.Tests
         }
 
         [Fact]
-        public void TheDebugPopupMovesTheLevelAndTheMapFollows()
+        public void TheDebugPopupMovesTheLevelTheMapFollowsAndResetKeepsTheAvatar()
         {
             const string debug = "ProjectContext/LobbyDebugPopupView/";
-            var output = new GameRun().WithProfile().Play(GameRun.InLobby, "click ProjectContext/LobbyScreen/LobbyDebugButton/_button",
+            const string open = "click ProjectContext/LobbyScreen/LobbyDebugButton/_button";
+            var output = new GameRun().WithProfile().Play(GameRun.InLobby, open,
                 "wait 1", "click " + debug + "Levels/_nextButton", "click " + debug + "Levels/_nextButton", "show",
-                "click " + debug + "_closeButton", "wait 1", "show");
+                "click " + debug + "_closeButton", "wait 1", "show", open, "wait 1", "click " + debug + "Levels/_resetButton",
+                "click " + debug + "_closeButton", "wait 1", GameRun.ToTable, "click ProjectContext/TableScreen/TableSettingsButton/_button",
+                "wait 1", "click ProjectContext/TableSettingsView/ExitSetting/_button", GameRun.InLobby, "show");
+            var back = output.Substring(output.LastIndexOf("LobbyScreen/BalanceTopView"));
 
             Assert.Contains(debug + "Levels/_levelsInfo: \"Level 3 of 9\"", output);
             Assert.Matches(@"Level 2 \([^)]*\)/StrokeImage \[image CompletedStrokeSprite\]", output);
+            Assert.Contains("LobbyScreen/PlayerAvatarView/_avatarImage [image avatar_2]", back);
+            Assert.Contains("content/Level 1 (Common: Current)", back);
         }
     }
 }

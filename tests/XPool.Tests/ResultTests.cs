@@ -30,6 +30,7 @@ namespace XPool.Tests
             Assert.Contains("LobbyScreen/BalanceTopView/_balanceLabel: \"575\"", output);
             Assert.Contains("\"LastCompletedLevelId\": 1", run.File("PlayerProfileData.json"));
             Assert.Contains("\"GameResult\":\"Win\"", run.File("analytics.jsonl"));
+            Assert.Single(Regex.Matches(output, "play LobbyBack"));
         }
 
         [Fact]
@@ -141,12 +142,18 @@ namespace XPool.Tests
         }
 
         [Fact]
-        public void ABossLevelStartsWithTheBossDialog()
+        public void ABossLevelStartsWithTheBossDialogAndItsWinMovesTheMapToTheNextDistrict()
         {
-            var output = AtLevel(3).Play(GameRun.InLobby, "click ProjectContext/LobbyScreen/PlayButtonView/_playButton", "wait 1",
-                "click ProjectContext/LevelEnterPopupView/AcceptButton", "wait ProjectContext/BossDialogPopup/_closeButton", "show");
+            const string play = "click ProjectContext/LobbyScreen/PlayButtonView/_playButton";
+            const string dialog = "ProjectContext/BossDialogPopup/_closeButton";
+            var output = AtLevel(3).Play(GameRun.InLobby, play, "wait 1", "click ProjectContext/LevelEnterPopupView/AcceptButton",
+                "wait " + dialog, "show", "click " + dialog, "wait 1", GameRun.Shoot, "wait 6", GameRun.Shoot,
+                "wait ProjectContext/LevelWinPopupView/_acceptButton", "click ProjectContext/LevelWinPopupView/_acceptButton",
+                "wait " + dialog, "click " + dialog, GameRun.InLobby, "wait 6", play, "wait 1", "show");
 
             Assert.Contains("BossDialogPopup/_messageText: \"YOU MADE IT THIS FAR. NOW FACE ME!\"", output);
+            Assert.Contains("play DistrictOwned", output);
+            Assert.Contains("LevelEnterPopupView/_titleText: \"5\"", output);
         }
 
         [Fact]

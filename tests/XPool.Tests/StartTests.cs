@@ -32,16 +32,20 @@ namespace XPool.Tests
         [Fact]
         public void TheDevConfigOffersTheDataListAndLoadsTheChoice()
         {
-            var run = new GameRun().WithConfigServer();
+            var run = new GameRun().WithProfile().WithConfigServer();
             var output = run.Play("wait SelectConfigPopup(Clone)/_selectButton", "show",
                                   "click SelectConfigPopup(Clone)/_content/_preloginItemPrefab(Clone)/_checkbox",
-                                  "click SelectConfigPopup(Clone)/_selectButton", GameRun.Consent, "show");
+                                  "click SelectConfigPopup(Clone)/_selectButton", GameRun.InLobby, "show", GameRun.ToTable);
 
             Assert.Contains("_preloginItemPrefab(Clone)/_text: \"Remote v2\"", output);
             Assert.Contains("_preloginItemPrefab(Clone)/_text: \"Missing file\"", output);
             Assert.Contains("_value: \"remote-2\"", output);
             Assert.Contains("127.0.0.1:18765/GameStaticData.json", run.File("GameStaticDataFilePath.json"));
             Assert.Contains("\"VersionId\": \"remote-2\"", run.File("GameStaticData.json"));
+            Assert.Contains("District ''/_clubView/_clubName: \"\"", output);
+            Assert.Contains("LobbyScreen/PlayerAvatarView/_avatarImage [image avatar_2]", output);
+            Assert.Contains("TableController: Start", output);
+            Assert.DoesNotContain("NullReferenceException", output);
         }
 
         [Fact]

@@ -1,7 +1,8 @@
 /*
  * Builds the districts map from the static data and the player's progress: every level numbered
  * from 1 across districts, Completed before the level to play, Current for it, Locked after it, a
- * district's last level its boss. The map saved before a table lets the lobby animate from it.
+ * district's last level its boss; the coming-soon district, which has no name, an empty one. The map
+ * saved before a table lets the lobby animate from it.
  */
 using System.Linq;
 using XPool.Lobby.UI;
@@ -36,12 +37,13 @@ namespace XPool.Lobby
                         : level.Id == playLevelId ? LevelState.Current : LevelState.Locked,
                     LevelType = i == district.Levels.Count - 1 ? LevelType.Boss : LevelType.Common
                 }).ToArray();
+                var name = district.Name ?? string.Empty;
                 return new DistrictData
                 {
-                    DistrictName = district.Name,
+                    DistrictName = name,
                     ClubData = new ClubData
                     {
-                        Name = district.Name,
+                        Name = name,
                         ClubState = levels.All(level => level.LevelState == LevelState.Completed) ? ClubState.Owned
                             : levels.Any(level => level.LevelState == LevelState.Current) ? ClubState.Unlocked : ClubState.Locked
                     },

@@ -1,9 +1,9 @@
 /*
  * Plays the sounds listed in SoundsData: each is a clip loaded from Resources, played on an
- * AudioSourcePlayer that SoundsContainer hands out for its type, and found again by id or tag to
- * be stopped, paused, resumed, moved or faded; a finished sound is dropped. The music and sound
- * effects switches mute the sounds of their type and are kept in local storage. Views ask for
- * sounds as sound requesters.
+ * AudioSourcePlayer that SoundsContainer (a prefab that says how many sources of a type it keeps)
+ * hands out for its type, and found again by id or tag to be stopped, paused, resumed, moved or
+ * faded; a finished sound is dropped. The music and sound effects switches mute the sounds of their
+ * type and are kept in local storage. Views ask for sounds as sound requesters.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -52,9 +52,9 @@ namespace XPool.Services
             {
                 if (_container == null)
                 {
-                    var go = new GameObject(nameof(SoundsContainer));
-                    Object.DontDestroyOnLoad(go);
-                    _container = go.AddComponent<SoundsContainer>();
+                    _container = Object.Instantiate(Resources.Load<SoundsContainer>(nameof(SoundsContainer)));
+                    _container.name = nameof(SoundsContainer);
+                    Object.DontDestroyOnLoad(_container.gameObject);
                 }
 
                 return _container;

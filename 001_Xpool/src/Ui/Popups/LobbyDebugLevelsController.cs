@@ -3,7 +3,8 @@
  * and then refreshes the view with the current play level and the last level. Next grants the
  * economy service's level reward as it advances. Previous and move change the level without a
  * reward. Reset rebuilds the profile from the initial user id and balance against the current
- * districts. The static data snapshot is taken once in the constructor.
+ * districts and keeps the chosen avatar (the avatar screen comes only at start). The static data
+ * snapshot is taken once in the constructor.
  */
 using Infra.Controllers.Core;
 using XPool.Economy;
@@ -72,6 +73,7 @@ public class LobbyDebugLevelsController : ControllerBase
 
     private void LevelsViewOnResetButtonClicked()
     {
+        var avatarId = _playerProfile.PlayerAvatarId;
         _playerProfile.UpdateProfile(
             PlayerProfileData.Create(
                 _initialDataSettings.UserId, 
@@ -79,6 +81,7 @@ public class LobbyDebugLevelsController : ControllerBase
             ), 
             _gameStaticData.Districts
         );
+        _playerProfile.PlayerAvatarId = avatarId;
         
         UpdateLevelsView();
     }

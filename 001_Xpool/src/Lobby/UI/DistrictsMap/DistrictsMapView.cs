@@ -12,7 +12,7 @@ namespace XPool.Lobby.UI.DistrictsMap
     public class DistrictsMapView : MonoBehaviour, IDistrictsMapView
     {
         [SerializeField]
-        private float _swipeTime;
+        private float _swipeTime = 0.5f;
         private RectTransform _rectTransform;
 
         private int _currentDistrict;
