@@ -72,10 +72,15 @@ namespace XPool.Tests
             const string debug = "ProjectContext/LobbyDebugPopupView/";
             var output = new GameRun().WithProfile().Play(GameRun.InLobby, "click ProjectContext/LobbyScreen/LobbyDebugButton/_button",
                 "wait 1", "click " + debug + "Levels/_nextButton", "click " + debug + "Levels/_nextButton", "show",
+                "type " + debug + "Levels/_levelInput \"x\"", "click " + debug + "Levels/_moveButton", "show",
+                "type " + debug + "Levels/_levelInput \"6\"", "click " + debug + "Levels/_moveButton",
                 "click " + debug + "_closeButton", "wait 1", "show");
 
             Assert.Contains(debug + "Levels/_levelsInfo: \"Level 3 of 9\"", output);
+            Assert.Contains(debug + "Levels/_levelsInfo: \"Level 1 of 9\"", output);
             Assert.Matches(@"Level 2 \([^)]*\)/StrokeImage \[image CompletedStrokeSprite\]", output);
+            Assert.Matches(@"'Harbor'/_levelsListView/content/Level 5 \([^)]*\)/StrokeImage \[image CompletedStrokeSprite\]", output);
+            Assert.Matches(@"'Harbor'/_levelsListView/content/Level 6 \([^)]*\)/StrokeImage \[image LockedStrokeSprite\]", output);
         }
     }
 }

@@ -155,6 +155,8 @@ namespace XPool.Tests
             var output = AtLevel(8).Play(GameRun.ToTable, "click " + Table + "ObjectivePanel/_scrollView/content/ObjectiveView4", "show");
 
             Assert.Contains("BlockedPocketsTooltip(Clone)/Text: \"Don't pocket into the closed pockets\"", output);
+            Assert.Contains("Table/Guideline/CueBallGuideline [line", output);
+            Assert.DoesNotContain("HitBallGuideline", output);
         }
     }
 }

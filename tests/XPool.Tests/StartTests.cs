@@ -38,10 +38,23 @@ namespace XPool.Tests
                                   "click SelectConfigPopup(Clone)/_selectButton", GameRun.Consent, "show");
 
             Assert.Contains("_preloginItemPrefab(Clone)/_text: \"Remote v2\"", output);
-            Assert.Contains("_preloginItemPrefab(Clone)/_text: \"Missing file\"", output);
+            Assert.Contains("_preloginItemPrefab(Clone)[2]/_text: \"Missing file\"", output);
             Assert.Contains("_value: \"remote-2\"", output);
             Assert.Contains("127.0.0.1:18765/GameStaticData.json", run.File("GameStaticDataFilePath.json"));
             Assert.Contains("\"VersionId\": \"remote-2\"", run.File("GameStaticData.json"));
+        }
+
+        [Fact]
+        public void AMissingDataChoiceFallsBackToTheBuiltInData()
+        {
+            var run = new GameRun().WithConfigServer();
+            var output = run.Play("wait SelectConfigPopup(Clone)/_selectButton",
+                                  "click SelectConfigPopup(Clone)/_content/_preloginItemPrefab(Clone)[2]/_checkbox",
+                                  "click SelectConfigPopup(Clone)/_selectButton", GameRun.Consent, "show");
+
+            Assert.Contains("Cant fetch a remote config " + GameRun.ServerUrl + "Missing.json", output);
+            Assert.Contains("_value: \"builtin-1\"", output);
+            Assert.Contains("\"Name\": \"Downtown\"", run.File("GameStaticData.json"));
         }
 
         [Fact]

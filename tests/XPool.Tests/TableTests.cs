@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -22,12 +23,25 @@ namespace XPool.Tests
         [Fact]
         public void DraggingTurnsTheCueAwayFromTheBall()
         {
-            var output = new GameRun().WithProfile().Play(GameRun.ToTable, "drag " + Table + "DragArea 0 300", "wait 1",
-                                                          GameRun.Shoot, "wait 6");
+            var output = new GameRun().WithProfile().Play(GameRun.ToTable, "show", "drag " + Table + "DragArea 0 300", "wait 1",
+                                                          "show", GameRun.Shoot, "wait 6");
 
             Assert.Contains("CreateInputEntity. delta: (0.0, 75.0) displacement (0.0, 300.0)", output);
+            Assert.Contains("Table/Guideline/HitBallGuideline [line (-1.00, 0.15, -0.34)", output);
+            var aims = Regex.Matches(output, @"CueBallGuideline \[line .*\]").Select(m => m.Value).ToList();
+            Assert.Equal(2, aims.Distinct().Count());
             Assert.Contains("[CreateColission] CueBall with Cushion", output);
             Assert.DoesNotContain("CueBall with Ball1", output);
+        }
+
+        [Fact]
+        public void TappingABallAimsAtIt()
+        {
+            var output = new GameRun().WithProfile(lastCompletedLevel: 1, tutorials: "[1,2]").Play(GameRun.ToTable,
+                "click Table/Cloth@0.5,0,-0.3", "wait 1", "show", "click Table/Cloth@0.21,0,0.02", "wait 1", GameRun.Shoot, "wait 3");
+
+            Assert.Contains("Table/Guideline/HitBallGuideline [line (0.53, 0.15, -0.31)", output);
+            Assert.Contains("[CreateColission] CueBall with Ball1", output);
         }
 
         [Fact]

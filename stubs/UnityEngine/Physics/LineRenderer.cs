@@ -8,5 +8,7 @@ namespace UnityEngine
         public void SetPositions(Vector3[] positions) => _positions = (Vector3[])positions.Clone();
 
         public Vector3 GetPosition(int index) => _positions[index];
+
+        internal Vector3[] Positions => _positions;
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -36,11 +37,12 @@ namespace UnityEngine
         public static Rect safeArea => new Rect(0f, 0f, width, height);
     }
 
-    // Commands: click PATH[#linkId], down PATH, up PATH, drag PATH DX DY, slide PATH VALUE, toggle PATH,
-    // wait SECONDS, wait PATH (until it is shown, 30 s at most), focus on|off, show, quit. PATH is the object's names from its root, joined with '/'.
+    // Commands: click PATH[#linkId][@X,Y,Z], down PATH, up PATH, drag PATH DX DY, slide PATH VALUE, toggle PATH,
+    // type PATH "TEXT", wait SECONDS, wait PATH (until it is shown, 30 s at most), focus on|off, show, quit. PATH is the
+    // object's names from its root, joined with '/'; NAME[N] is the Nth active sibling of that name (as `show` prints it).
     // EngineHost.Run runs one frame after each command; drag and slide run their own frames in between.
     // Events go, like the engine's, to the nearest object from PATH up its parents with a handler of that kind;
-    // the pointer is at the object's position.
+    // the pointer is at the object's position, or at the world point X,Y,Z that `click` names (the raycast's hit point).
     public static partial class InputStandIn
     {
         private const int DragSteps = 4;
@@ -71,6 +73,9 @@ namespace UnityEngine
                     case "down": Pointer(rest, output, true); break;
                     case "up": Pointer(rest, output, false); break;
                     case "toggle": Flip(rest, output); break;
+                    case "type" when Regex.Match(rest, "^(.+?) \"(.*)\"$") is var typed && typed.Success:
+                        Type(typed.Groups[1].Value, typed.Groups[2].Value, output);
+                        break;
                     case "drag" when args.Length >= 3:
                         Drag(string.Join(" ", args.Take(args.Length - 2)), Number(args[args.Length - 2]), Number(args[args.Length - 1]), output);
                         break;
@@ -91,8 +96,18 @@ namespace UnityEngine
 
         private static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
+        private static Vector3 Point(string text)
+        {
+            var xyz = text.Split(',');
+            if (xyz.Length != 3) throw new FormatException();
+            return new Vector3(Number(xyz[0]), Number(xyz[1]), Number(xyz[2]));
+        }
+
         private static void Click(string path, TextWriter output)
         {
+            var at = path.LastIndexOf('@');
+            var point = at < 0 ? (Vector3?)null : Point(path.Substring(at + 1));
+            if (at >= 0) path = path.Substring(0, at);
             var hash = path.LastIndexOf('#');
             var go = Find(hash < 0 ? path : path.Substring(0, hash), output);
             if (go == null) return;
@@ -108,7 +123,7 @@ namespace UnityEngine
                 TMP_TextUtilities.PointedText = text;
                 TMP_TextUtilities.PointedLink = link;
             }
-            var e = Press(go);
+            var e = Press(go, point);
             EngineHost.Frame(); // a touch lasts at least a frame
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(e));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
@@ -130,6 +145,15 @@ namespace UnityEngine
             var toggle = go == null ? null : go.GetComponent<Toggle>();
             if (toggle != null && toggle.isActiveAndEnabled && toggle.interactable) toggle.isOn = !toggle.isOn;
             else if (go != null) output.WriteLine("no toggle " + path);
+        }
+
+        // The input field's text becomes TEXT, as typed.
+        private static void Type(string path, string text, TextWriter output)
+        {
+            var go = Find(path, output);
+            var field = go == null ? null : go.GetComponent<TMP_InputField>();
+            if (field != null && field.isActiveAndEnabled && field.interactable) field.text = text;
+            else if (go != null) output.WriteLine("no input field " + path);
         }
 
         // Press, begin drag, DragSteps moves with a frame after each, release; the release clicks only when the
@@ -172,9 +196,9 @@ namespace UnityEngine
             Send<IPointerUpHandler>(go, h => h.OnPointerUp(e));
         }
 
-        private static PointerEventData NewEvent(GameObject go)
+        private static PointerEventData NewEvent(GameObject go, Vector3? point = null)
         {
-            var position = go.transform.position;
+            var position = point ?? go.transform.position;
             return new PointerEventData
             {
                 position = position,
@@ -183,9 +207,9 @@ namespace UnityEngine
             };
         }
 
-        private static PointerEventData Press(GameObject go)
+        private static PointerEventData Press(GameObject go, Vector3? point = null)
         {
-            var e = NewEvent(go);
+            var e = NewEvent(go, point);
             Input.PressedThisFrame = true;
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(e));
             return e;
@@ -218,10 +242,12 @@ namespace UnityEngine
         {
             IEnumerable<GameObject> level = EngineHost.AllRootObjects();
             GameObject found = null;
-            foreach (var name in path.Split('/'))
+            foreach (var step in path.Split('/'))
             {
-                var matches = level.Where(g => g != null && g.name == name).ToList();
-                found = matches.FirstOrDefault(g => g.activeInHierarchy) ?? matches.FirstOrDefault();
+                var indexed = Regex.Match(step, @"^(.*)\[(\d+)\]$");
+                var name = indexed.Success ? indexed.Groups[1].Value : step;
+                var matches = level.Where(g => g != null && g.name == name).OrderBy(g => !g.activeInHierarchy).ToList();
+                found = matches.ElementAtOrDefault(indexed.Success ? int.Parse(indexed.Groups[2].Value) - 1 : 0);
                 if (found == null)
                 {
                     output.WriteLine("no object " + path);

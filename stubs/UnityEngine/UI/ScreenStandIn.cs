@@ -1,14 +1,17 @@
 // Stand-in for the device's screen (the engine's renderer): prints what the loaded scenes show, one line per shown
-// thing of each active object, depth-first in child order:
+// thing of each active object, depth-first in child order. PATH is the names from the root, joined with '/'; an object
+// whose name an earlier shown sibling has too gets its count among them: NAME[2], NAME[3]... (the input stand-in takes it):
 //   PATH: "text"              Text / TMP_Text
 //   PATH [button]             Button, with " (disabled)" when not interactable
 //   PATH [toggle on|off]      Toggle
 //   PATH [slider 0.50]        Slider value
 //   PATH [image SPRITE]       Image with a sprite
 //   PATH [input "text"]       TMP_InputField
+//   PATH [line (x, y, z) ...] LineRenderer with points
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using TMPro;
 using UnityEngine.UI;
 
@@ -18,8 +21,7 @@ namespace UnityEngine
     {
         public static void Show(TextWriter output)
         {
-            foreach (var root in EngineHost.AllRootObjects())
-                if (root != null) Show(root, root.name, output);
+            foreach (var (root, name) in Named(EngineHost.AllRootObjects())) Show(root, name, output);
         }
 
         internal static IEnumerable<GameObject> Children(GameObject go)
@@ -35,7 +37,19 @@ namespace UnityEngine
                 var state = c is Behaviour b && !b.enabled ? null : Describe(c);
                 if (state != null) output.WriteLine(path + state);
             }
-            foreach (var child in Children(go)) Show(child, path + "/" + child.name, output);
+            foreach (var (child, name) in Named(Children(go))) Show(child, path + "/" + name, output);
+        }
+
+        // The shown objects with their names in a path.
+        private static IEnumerable<(GameObject, string)> Named(IEnumerable<GameObject> objects)
+        {
+            var seen = new Dictionary<string, int>();
+            foreach (var go in objects)
+            {
+                if (go == null || !go.activeSelf) continue;
+                seen[go.name] = seen.TryGetValue(go.name, out var count) ? count + 1 : 1;
+                yield return (go, count > 0 ? go.name + "[" + (count + 1) + "]" : go.name);
+            }
         }
 
         private static string Describe(Component c)
@@ -49,6 +63,9 @@ namespace UnityEngine
                 case Slider s: return " [slider " + s.value.ToString("0.00", CultureInfo.InvariantCulture) + "]";
                 case Image i when i.sprite != null: return " [image " + i.sprite.name + "]";
                 case TMP_InputField f: return " [input " + Quote(f.text) + "]";
+                case LineRenderer l when l.Positions.Length > 0:
+                    return " [line" + string.Concat(l.Positions.Select(p => string.Format(CultureInfo.InvariantCulture,
+                        " ({0:0.00}, {1:0.00}, {2:0.00})", p.x, p.y, p.z))) + "]";
                 default: return null;
             }
         }
