@@ -32,9 +32,9 @@ namespace XPool
             _authResult = arg as AuthResult;
         }
 
-        protected override void OnStart()
+        protected override async void OnStart()
         {
-            Process();
+            await Process();
         }
 
         private async Task Process()

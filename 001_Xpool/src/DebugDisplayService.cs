@@ -50,7 +50,7 @@ namespace XPool
         public void Dispose()
         {
             GameObject.Destroy(_hudFps);
-            GameObject.Destroy(_debugDisplay);
+            GameObject.Destroy(_debugDisplay.gameObject);
         }
     }
 }

@@ -21,13 +21,13 @@ namespace XPool
             _preloginConfig = preloginConfig;
         }
 
-        protected override void OnStart()
+        protected override async void OnStart()
         {
             Application.targetFrameRate = 60;
             InitializeServices();
             InitializeAppObserver();
 
-            InitializeConfig();
+            await InitializeConfig();
         }
 
         protected override void OnStop()

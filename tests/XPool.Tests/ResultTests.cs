@@ -56,9 +56,11 @@ namespace XPool.Tests
         [Fact]
         public void ClosingTheLosePopupReturnsToTheMap()
         {
-            var output = AtLevel(0).Play(GameRun.ToTable, Misses(5), "wait ProjectContext/OutOfMovesPopupView/_closeButton",
-                "click ProjectContext/OutOfMovesPopupView/_closeButton", "wait " + Lose + "_closeButton", "click " + Lose + "_closeButton",
-                GameRun.InLobby, "show");
+            // Leaving the app after the first shot spends and refunds; leaving it again once lost refunds nothing.
+            string[] leaveAndComeBack = {"focus off", "wait 1", "focus on", "wait 1"};
+            var output = AtLevel(0).Play(GameRun.ToTable, Miss, leaveAndComeBack, Misses(4), "wait ProjectContext/OutOfMovesPopupView/_closeButton",
+                "click ProjectContext/OutOfMovesPopupView/_closeButton", "wait " + Lose + "_closeButton", leaveAndComeBack,
+                "click " + Lose + "_closeButton", GameRun.InLobby, "show");
 
             Assert.Contains("LobbyScreen/EnergyView/_energyValueText: \"4/5\"", output);
             Assert.Contains("content/Level 1 (Common: Current)", output);
@@ -137,6 +139,7 @@ namespace XPool.Tests
                                   "toggle ProjectContext/TableSettingsView/Music/_toggle", "show");
 
             Assert.Contains("TableSettingsView/Sound/_toggle [toggle on]", output);
+            Assert.Contains("TableSettingsView/LevelDebugSetting/_button [button]", output);
             Assert.Equal("false", run.File("IsSfxEnabled.json"));
             Assert.Equal("false", run.File("IsMusicEnabled.json"));
         }

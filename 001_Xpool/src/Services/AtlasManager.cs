@@ -43,7 +43,8 @@ namespace XPool.Services
         {
             Logger.Debug($"Atlas {_path}. Sprite '{spriteName}' requested");
 
-            var sprite = LoadAtlas().GetSprite(spriteName);
+            var atlas = LoadAtlas();
+            var sprite = atlas ? atlas.GetSprite(spriteName) : null;
             if (sprite != null)
             {
                 _sprites.Add(sprite);

@@ -142,7 +142,7 @@ namespace XPool.Services
             analyticsEvent.GameNumber = _gameNumber;
             SendEvent(analyticsEvent);
 
-            _gameResults[gameResult]++;
+            _gameResults[gameResult] = _gameResults.GetValueOrDefault(gameResult) + 1;
         }
 
         public async void PlayerCreated()

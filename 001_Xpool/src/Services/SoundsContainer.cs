@@ -36,7 +36,7 @@ namespace XPool.Services
         {
             AudioSourcePlayer[] sources = container.GetComponentsInChildren<AudioSourcePlayer>();
             
-            for (int i = 0, stopNumber = sources.Length - maxCount; i < stopNumber; i++)
+            for (int i = 0, stopNumber = sources.Length - maxCount + 1; i < stopNumber; i++)
             {
                 sources[i].SafeStop();
             }

@@ -42,7 +42,7 @@ namespace XPool.Table
 
         private bool IsLayer(LayerMask mask, int layer)
         {
-            return ((1 << layer) & mask) > 0;
+            return ((1 << layer) & mask) != 0;
         }
     }
 }

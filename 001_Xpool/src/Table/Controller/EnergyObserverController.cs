@@ -2,7 +2,8 @@
  * Refunds the energy charged for a shot if the app loses focus during a level and regains it with
  * energy unchanged. On focus loss, it checks that a shot was made and the level is not finished,
  * then attempts one spend and remembers the energy left. On focus restore, AddEnergy is called
- * only if the current energy still equals that remembered value. Both handlers are subscribed in
+ * only if the current energy still equals that remembered value, which is then forgotten, so a
+ * focus loss that spent nothing refunds nothing. Both handlers are subscribed in
  * AddEventHandlers and removed in RemoveEventHandlers, alongside the base class handlers.
  */
 using Infra.Controllers.Core;
@@ -19,7 +20,7 @@ namespace XPool.Table.Controller
         private readonly PlayerProfile _playerProfile;
         private readonly ApplicationEvents _applicationEvents;
 
-        private uint _energyBeforeAppPause;
+        private uint? _energyBeforeAppPause;
 
         public EnergyObserverController(IPlayerIngamePosition playerIngamePosition,
             ISystemHandlerManager systemHandlerManager, PlayerProfile playerProfile, ApplicationEvents applicationEvents,
@@ -57,6 +58,8 @@ namespace XPool.Table.Controller
             {
                 _playerProfile.Energy.AddEnergy();
             }
+
+            _energyBeforeAppPause = null;
         }
 
         private void ApplicationEvents_FocusLost()

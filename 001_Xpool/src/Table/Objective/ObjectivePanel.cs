@@ -20,7 +20,7 @@ namespace XPool.Table.Objective {
         private const float ScrollAnimDuration = 0.2f;
         
         private readonly List<ObjectiveView> _objectiveViews = new List<ObjectiveView>();
-        private readonly Queue<ObjectiveView> _scrollQueue = new Queue<ObjectiveView>();
+        private readonly Queue<(ObjectiveView, ObjectivePanelSide)> _scrollQueue = new Queue<(ObjectiveView, ObjectivePanelSide)>();
         private bool _scrollAnim;
 
         public IObjectiveTooltip Tooltip => _tooltip;
@@ -52,7 +52,7 @@ namespace XPool.Table.Objective {
         }
 
         public async Task ScrollTo(ObjectiveView view, ObjectivePanelSide side, CancellationToken token) {
-            _scrollQueue.Enqueue(view);
+            _scrollQueue.Enqueue((view, side));
             if (!_scrollAnim) {
                 await ScrollToAnim(token, side);
             }
@@ -129,13 +129,15 @@ namespace XPool.Table.Objective {
                 return;
             }
 
+            var registration = default(CancellationTokenRegistration);
             try {
                 _scrollAnim = true;
-                token.Register(() => {
+                registration = token.Register(() => {
                     _scrollToTask?.TrySetCanceled();
                 });
                 do {
-                    var objective = _scrollQueue.Dequeue();
+                    var (objective, objectiveSide) = _scrollQueue.Dequeue();
+                    side = objectiveSide;
                     _scrollToTask = new TaskCompletionSource<bool>();
                     StopAllCoroutines();
                     var objectiveIndex = objective.GetSiblingIndex() + 1;
@@ -166,9 +168,11 @@ namespace XPool.Table.Objective {
                 } while (_scrollQueue.Count > 0);
             }
             catch (OperationCanceledException) {
+                _scrollQueue.Clear();
                 return;
             }
             finally {
+                registration.Dispose();
                 _scrollAnim = false;
             }
         }

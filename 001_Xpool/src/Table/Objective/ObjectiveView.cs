@@ -94,6 +94,7 @@ namespace XPool.Table.Objective {
         private void ShowCompletedState() {
             if (_progressValue >= 1) {
                 _iconCompleted.gameObject.SetActive(true);
+                RequestSoundPlay?.Invoke(_completeSoundInfo);
             }
         }
 

@@ -12,7 +12,7 @@ namespace XPool.GameData.StaticData.Rules
         [HideInInspector] public string UIPrefabResourcePath;
 
         public override bool Equals(object obj) =>
-            obj is RuleBaseStaticData && Id == ((RuleBaseStaticData) obj).Id;
+            obj is RuleAssetStaticData && Id == ((RuleAssetStaticData) obj).Id;
 
         public override int GetHashCode() => 2108858624 + Id.GetHashCode();
     }

@@ -40,7 +40,7 @@ namespace XPool.Lobby.UI.DistrictsMap
             var task = new TaskCompletionSource<bool>();
             var register = stopToken.Register(() =>
             {
-                task.SetResult(false);
+                task.TrySetResult(false);
             });
             Action completeAction = null;
             completeAction += () =>
@@ -56,6 +56,10 @@ namespace XPool.Lobby.UI.DistrictsMap
             register.Dispose();
             if (stopToken.IsCancellationRequested)
             {
+                if (_updateCoroutine != null)
+                {
+                    StopCoroutine(_updateCoroutine);
+                }
                 return;
             }
             _progressBar.size = value;
@@ -64,7 +68,7 @@ namespace XPool.Lobby.UI.DistrictsMap
         private IEnumerator SmootValueUpdate(float currentValue, float futureValue)
         {
             var fullTime = (futureValue - currentValue) / (_animationSpeed / 100);
-            for (float time = 0; time <= fullTime; time += Time.deltaTime)
+            for (float time = 0; time < fullTime; time += Time.deltaTime)
             {
                 _progressBar.size = Mathf.Lerp(currentValue, futureValue, time / fullTime);
                 yield return null;

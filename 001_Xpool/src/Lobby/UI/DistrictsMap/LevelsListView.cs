@@ -57,7 +57,7 @@ namespace XPool.Lobby.UI.DistrictsMap
             var task = new TaskCompletionSource<bool>();
             var register = stopToken.Register(() =>
             {
-                task.SetResult(false);
+                task.TrySetResult(false);
             });
 
             Action completeAction = null;
@@ -75,6 +75,10 @@ namespace XPool.Lobby.UI.DistrictsMap
 
             if (stopToken.IsCancellationRequested)
             {
+                if (_moveCoroutine != null)
+                {
+                    StopCoroutine(_moveCoroutine);
+                }
                 return;
             }
             _scrollRect.horizontalNormalizedPosition = newPosition;
@@ -132,7 +136,7 @@ namespace XPool.Lobby.UI.DistrictsMap
             var offsetPos = viewPort.pivot.x * viewPort.rect.width;
             var currentLevelPos = currentLevel.GetComponent<RectTransform>().anchoredPosition.x;
             var remainWidth = _scrollRect.content.rect.width - viewPort.rect.width;
-            var sum = Mathf.Clamp((currentLevelPos - offsetPos) / remainWidth, 0, 1);
+            var sum = remainWidth > 0 ? Mathf.Clamp((currentLevelPos - offsetPos) / remainWidth, 0, 1) : 0;
             return sum;
         }
 
@@ -141,7 +145,7 @@ namespace XPool.Lobby.UI.DistrictsMap
             var curPos = _scrollRect.horizontalNormalizedPosition;
             var finalTime = Math.Abs(newPosition - curPos) / (_moveAnimationSpeed / 10);
 
-            for (float time = 0; time <= finalTime; time += Time.deltaTime)
+            for (float time = 0; time < finalTime; time += Time.deltaTime)
             {
                 var lerpValue = Mathf.Lerp(curPos, newPosition, time / finalTime);
                 _scrollRect.horizontalNormalizedPosition = lerpValue;

@@ -70,6 +70,7 @@ namespace XPool.Table.ECS.Systems
         Vector3 FindNearestPosition(Vector3 sourcePosition, float maxRadius, int length, TransformAccessArray array)
         {
             Vector3 nearestPosition = sourcePosition;
+            bool found = false;
             sourcePosition.y = 0;
 
             for (int i = 0; i < length; i++)
@@ -79,10 +80,14 @@ namespace XPool.Table.ECS.Systems
                 {
                     maxRadius = distance;
                     nearestPosition = array[i].position;
-
-                    PostUpdateCommands.CreateEntity(_tappedBallPositionEntityArchetype);
-                    PostUpdateCommands.SetComponent(new TappedBallEvent() { Position = nearestPosition });
+                    found = true;
                 }
+            }
+
+            if (found)
+            {
+                PostUpdateCommands.CreateEntity(_tappedBallPositionEntityArchetype);
+                PostUpdateCommands.SetComponent(new TappedBallEvent() { Position = nearestPosition });
             }
 
             return nearestPosition;
