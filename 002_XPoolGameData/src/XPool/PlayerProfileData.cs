@@ -28,13 +28,11 @@ namespace XPool
 
         public static PlayerProfileData Create(string userId, long balance)
         {
-            var playerDataProfile = new PlayerProfileData()
+            return new PlayerProfileData()
             {
                 Id = userId,
                 Balance = (uint) balance,
             };
-
-            return playerDataProfile;
         }
     }
 }
