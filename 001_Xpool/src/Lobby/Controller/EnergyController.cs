@@ -1,6 +1,7 @@
 namespace XPool.Lobby.Controller
 {
     using System;
+    using Economy;
     using Energy;
     using Infra.Controllers.Core;
     using UI.Energy;
@@ -52,7 +53,7 @@ namespace XPool.Lobby.Controller
             _energyService.TimerUpdated -= EnergyServiceOnTimerUpdated;
         }
 
-        private void EnergyOnChanged(uint arg1, DateTime arg2)
+        private void EnergyOnChanged(uint energy, DateTime lastChangedTime)
         {
             UpdateTimer();
         }
@@ -61,7 +62,7 @@ namespace XPool.Lobby.Controller
         {
             IPlayerEnergy playerEnergy = _playerProfile.Energy;
             _energyView.EnergyLeft = (int)playerEnergy.Energy;
-            _energyView.EnergyMax = 5;
+            _energyView.EnergyMax = Constants.MaxEnergyCapacity;
             if (playerEnergy.IsFull)
             {
                 _energyView.IsFull = true;

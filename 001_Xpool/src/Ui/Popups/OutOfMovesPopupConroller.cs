@@ -22,7 +22,7 @@ namespace XPool.UI.Popups {
             base.OnStart();
             _popupView.SetActive(true);
             _popupView.PlayCost = _economyService.GetOutOfMovesPrice();
-            _popupView.AdditionalMoves = 5;
+            _popupView.AdditionalMoves = (int)Constants.AdditionalMoves;
             _popupView.LostEnergy = LostEnergyCount;
             _soundsManager.StopSounds("GeneralPopupClose");
             _soundsManager.PlaySound("GeneralPopupOpen", "Popup", PlayType.StopAndPlay);
