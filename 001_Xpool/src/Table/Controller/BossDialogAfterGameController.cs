@@ -26,7 +26,7 @@ namespace XPool.Table.Controller
         protected override async void OnStart()
         {
             var bossType = _tableResult == TableResultEnum.Win ? XPool.UI.Popups.BossType.Defeated : XPool.UI.Popups.BossType.Idle;
-            int districtId = _tableResult == TableResultEnum.Win ? (int) (_playerProfile.CurrentDistrict.Id - 1) : (int) _playerProfile.CurrentDistrict.Id;
+            int districtId = _tableResult == TableResultEnum.Win ? _playerProfile.CurrentDistrict.Id - 1 : _playerProfile.CurrentDistrict.Id;
             
             await this.CreateAndAddController<XPool.UI.Popups.BossDialogPopupController, ControllerResultBase>(_bossDialogParametersFactory.Create(districtId, 
                 XPool.UI.Popups.Settings.BossDialogType.AfterBossLevel, bossType));

@@ -21,7 +21,7 @@ namespace XPool.Table.Controller
         {
             if (_playerProfile.IsCurrentLevelBoss())
             {
-                await this.CreateAndAddController<XPool.UI.Popups.BossDialogPopupController, ControllerResultBase>(_bossDialogParametersFactory.Create((int)_playerProfile.CurrentDistrict.Id, 
+                await this.CreateAndAddController<XPool.UI.Popups.BossDialogPopupController, ControllerResultBase>(_bossDialogParametersFactory.Create(_playerProfile.CurrentDistrict.Id, 
                     XPool.UI.Popups.Settings.BossDialogType.BeforeBossLevel, XPool.UI.Popups.BossType.Idle));
             }
             

@@ -203,8 +203,7 @@ namespace XPool.Table.UI
             
             var magnitude = _rand.Next((int) (_unscaledRadius * _maxDisplacement));
             var delta = (Vector2) (Quaternion.Euler(0f, 0f, _rand.Next(360)) * new Vector2(magnitude, 0));
-            var r = Vector2.ClampMagnitude((_handle.anchoredPosition + delta) / _unscaledRadius, 1f);
-            return r;
+            return Vector2.ClampMagnitude((_handle.anchoredPosition + delta) / _unscaledRadius, 1f);
         }
 
         

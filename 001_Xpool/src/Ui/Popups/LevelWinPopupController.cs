@@ -79,8 +79,7 @@ public class LevelWinPopupController : ControllerWithResultBase<bool>
     protected override void SetArg(object arg)
     {
         // The argument must be a LevelWinPopupData; any other value leaves _levelWinData null.
-        var levelData = arg as LevelWinPopupData;
-        _levelWinData = levelData;
+        _levelWinData = arg as LevelWinPopupData;
     }
     
     private async void OnAcceptButtonClicked()

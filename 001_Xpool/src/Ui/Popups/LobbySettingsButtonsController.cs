@@ -29,7 +29,7 @@ namespace XPool.UI.Popups {
                     string uri =
                         string.Format(
                             "https://support.example/support_main.do?user_id={0}&name={1}&email={2}",
-                            (object) _playerProfile.Id, (object) "Pool master", (object) string.Empty);
+                            _playerProfile.Id, "Pool master", string.Empty);
                     Application.OpenURL(uri);
                     break;
                 case "About":

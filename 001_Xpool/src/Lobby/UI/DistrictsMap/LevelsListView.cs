@@ -90,9 +90,8 @@ namespace XPool.Lobby.UI.DistrictsMap
 
             for (var i = 0; i < levels.Length; i++)
             {
-                var levelTypeId = i < index ? (int)LevelState.Completed : (i == index ? (int)LevelState.Current : (int)LevelState.Locked);
-                var levelType = (LevelState)levelTypeId;
-                levels[i].UpdateState(levelType);
+                var levelState = i < index ? LevelState.Completed : (i == index ? LevelState.Current : LevelState.Locked);
+                levels[i].UpdateState(levelState);
             }
         }
 
@@ -136,8 +135,7 @@ namespace XPool.Lobby.UI.DistrictsMap
             var offsetPos = viewPort.pivot.x * viewPort.rect.width;
             var currentLevelPos = currentLevel.GetComponent<RectTransform>().anchoredPosition.x;
             var remainWidth = _scrollRect.content.rect.width - viewPort.rect.width;
-            var sum = remainWidth > 0 ? Mathf.Clamp((currentLevelPos - offsetPos) / remainWidth, 0, 1) : 0;
-            return sum;
+            return remainWidth > 0 ? Mathf.Clamp((currentLevelPos - offsetPos) / remainWidth, 0, 1) : 0;
         }
 
         private IEnumerator MoveScrollRoutine(float newPosition)

@@ -37,12 +37,11 @@ namespace XPool.Table.ECS.Systems
 
                     AddComponent(_ballData.Entities[i], new InPocket { Id = pocketId });
 
-                    var entity = _ballData.Entities[i];
                     var inPocketAtTheCurrentTurn = new InPocketAtTheCurrentTurn
                     {
                         PocketingTimeInTicks = DateTime.Now.Ticks
                     };
-                    AddComponent(entity, inPocketAtTheCurrentTurn);
+                    AddComponent(_ballData.Entities[i], inPocketAtTheCurrentTurn);
 
                     RemoveComponent<InPocketTransition>(_ballData.Entities[i]);
 
