@@ -169,9 +169,9 @@ namespace XPool.Services
 
         private bool IsEnabled(SoundType type) => type == SoundType.Music ? _isMusicEnabled : _isSfxEnabled;
 
-        private void SetEnabled(ref bool flag, bool value, string key, SoundType type)
+        private void SetEnabled(ref bool isEnabled, bool value, string key, SoundType type)
         {
-            flag = value;
+            isEnabled = value;
             _localStorage.SetData(key, (bool?) value);
             foreach (var sound in _sounds.Where(sound => sound.Info.Type == type))
             {

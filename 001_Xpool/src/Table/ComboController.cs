@@ -54,17 +54,17 @@ namespace Xpool.Table
             _comboHandler = new ComboHandler(
                 () =>
                 {
-                    // x starts as an empty delegate so the handler below can refer to it. After
+                    // playSoundOnce starts as an empty delegate so the handler below can refer to it. After
                     // the += it is the exact delegate that gets subscribed, so the -= removes it
                     // after its first call and the sound plays once.
-                    Action x = () => { };
-                    x += () =>
+                    Action playSoundOnce = () => { };
+                    playSoundOnce += () =>
                     {
                         _soundsManager.PlaySound("ThroughBall", "Table", PlayType.Independent);
-                        _comboView.BeginAnimation -= x;
+                        _comboView.BeginAnimation -= playSoundOnce;
                     };
 
-                    _comboView.BeginAnimation += x;
+                    _comboView.BeginAnimation += playSoundOnce;
                     _comboView.PlayThroughBallAnimation(_delay);
                     // If the through-ball callback runs first and the multi-ball callback second,
                     // their animations start at delays 0 and 1, and a third combo would start at
@@ -73,40 +73,40 @@ namespace Xpool.Table
                 },
                 () =>
                 {
-                    Action x = () => { };
-                    x += () =>
+                    Action playSoundOnce = () => { };
+                    playSoundOnce += () =>
                     {
                         _soundsManager.PlaySound("ThroughWall", "Table", PlayType.Independent);
-                        _comboView.BeginAnimation -= x;
+                        _comboView.BeginAnimation -= playSoundOnce;
                     };
 
-                    _comboView.BeginAnimation += x;
+                    _comboView.BeginAnimation += playSoundOnce;
                     _comboView.PlayThroughWallAnimation(_delay);
                     _delay += DelayDelta;
                 },
                 () =>
                 {
-                    Action x = () => { };
-                    x += () =>
+                    Action playSoundOnce = () => { };
+                    playSoundOnce += () =>
                     {
                         _soundsManager.PlaySound("MultiBall", "Table", PlayType.Independent);
-                        _comboView.BeginAnimation -= x;
+                        _comboView.BeginAnimation -= playSoundOnce;
                     };
 
-                    _comboView.BeginAnimation += x;
+                    _comboView.BeginAnimation += playSoundOnce;
                     _comboView.PlayMultiBallAnimation(_delay);
                     _delay += DelayDelta;
                 },
                 (timesCount) =>
                 {
-                    Action x = () => { };
-                    x += () =>
+                    Action playSoundOnce = () => { };
+                    playSoundOnce += () =>
                     {
                         _soundsManager.PlaySound("NoMiss", "Table", PlayType.Independent);
-                        _comboView.BeginAnimation -= x;
+                        _comboView.BeginAnimation -= playSoundOnce;
                     };
                     
-                    _comboView.BeginAnimation += x;
+                    _comboView.BeginAnimation += playSoundOnce;
                     _comboView.PlayNoMissAnimation(timesCount, _delay);
                     _delay += DelayDelta;
                 }

@@ -28,9 +28,9 @@ namespace XPool.Table.UI
 
         private void Start()
         {
-            var width = (this.transform as RectTransform)?.rect.height ?? 1f;
+            var height = (this.transform as RectTransform)?.rect.height ?? 1f;
             var scale = this.transform.root.localScale.y;
-            _moveSpriteKf = _sprite.uvRect.height / (width * scale);
+            _moveSpriteKf = _sprite.uvRect.height / (height * scale);
         }
 
         public void OnDrag(PointerEventData eventData)

@@ -9,12 +9,12 @@ namespace XPool.UI.Popups
 {
     public class FAQPopupController : ControllerWithResultBase
     {
-        private readonly IFAQPopupView _gameRulesPopup;
+        private readonly IFAQPopupView _faqPopup;
         private readonly GameStaticData _staticData;
 
-        public FAQPopupController(IFAQPopupView gameRulesPopup, IGameStaticDataProvider staticDataProvider, ControllerFactory controllerFactory) : base(controllerFactory)
+        public FAQPopupController(IFAQPopupView faqPopup, IGameStaticDataProvider staticDataProvider, ControllerFactory controllerFactory) : base(controllerFactory)
         {
-            _gameRulesPopup = gameRulesPopup;
+            _faqPopup = faqPopup;
             // The static data object is captured once at construction, so the controller does not
             // see a later replacement of the provider's Current.
             _staticData = staticDataProvider.Current;
@@ -23,26 +23,26 @@ namespace XPool.UI.Popups
         protected override void OnStart()
         {
             base.OnStart();
-            _gameRulesPopup.FAQs = _staticData.FAQ;
-            _gameRulesPopup.SetActive(true);
+            _faqPopup.FAQs = _staticData.FAQ;
+            _faqPopup.SetActive(true);
         }
 
         protected override void OnStop()
         {
-            _gameRulesPopup.SetActive(false);
+            _faqPopup.SetActive(false);
         }
 
         protected override void AddEventHandlers()
         {
-            _gameRulesPopup.CloseAction += GameRulesPopup_CloseButtonClicked;
+            _faqPopup.CloseAction += FAQPopup_CloseButtonClicked;
         }
 
         protected override void RemoveEventHandlers()
         {
-            _gameRulesPopup.CloseAction -= GameRulesPopup_CloseButtonClicked;
+            _faqPopup.CloseAction -= FAQPopup_CloseButtonClicked;
         }
 
-        private void GameRulesPopup_CloseButtonClicked()
+        private void FAQPopup_CloseButtonClicked()
         {
             Complete(new ControllerResultBase(this));
         }

@@ -16,8 +16,8 @@ namespace XPool.UI.Popups
         private void Awake() {
             _closeButton.onClick.AddListener(OnCloseButtonClick);
             
-            foreach (var iuyCoinsItem in _buyCoinsItems) {
-                iuyCoinsItem.BuyButtonClicked += BuyCoinsItem_BuyButtonClicked;
+            foreach (var buyCoinsItem in _buyCoinsItems) {
+                buyCoinsItem.BuyButtonClicked += BuyCoinsItem_BuyButtonClicked;
             }
         }
 

@@ -66,10 +66,10 @@ namespace XPool.Table.ECS.Systems
                 Vector3 whiteBallPos = _whiteBallData.Transforms[i].position;
                 Vector3 ballPos = _ballsData.BallsComponents[i].Transform.position;
 
-                Vector3 cuePosition = _cueData.Transform[0].right;
+                Vector3 cueDirection = _cueData.Transform[0].right;
 
 
-                float angle = Vector3.SignedAngle(ballPos - whiteBallPos, cuePosition, Vector3.up);
+                float angle = Vector3.SignedAngle(ballPos - whiteBallPos, cueDirection, Vector3.up);
                 var angleSign = Math.Sign(angle);
 
                 if (Math.Abs(angle) < 90 && _prevAngleSign * angleSign == -1)
