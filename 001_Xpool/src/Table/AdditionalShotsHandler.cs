@@ -12,8 +12,6 @@ namespace XPool.Table
 {
     public class AdditionalShotsHandler : ISystemHandler
     {
-        private const int AdditionalShots = 5;
-
         private readonly bool _canBuy;
         private readonly Func<Task<bool>> _askToBuy;
         private readonly IBalance _balance;
@@ -44,7 +42,7 @@ namespace XPool.Table
             }
 
             _simplifiedAnalytic.OOMUsed(price);
-            return AdditionalShots;
+            return (int) Constants.AdditionalMoves;
         }
 
         public void Dispose()
